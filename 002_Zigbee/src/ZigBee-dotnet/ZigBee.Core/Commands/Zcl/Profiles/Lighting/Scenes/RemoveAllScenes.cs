@@ -1,0 +1,79 @@
+namespace ZigBee.Zcl.ScenesCluster
+{
+    public class RemoveAllScenes : ZclCommand
+    {
+        public const byte COMMAND_ID = (byte)0x03;
+
+        private ushort? groupId;
+        public ushort GroupId
+        {
+            get { return groupId.Value; }
+            set { groupId = value; }
+        }
+
+        public RemoveAllScenes() : this(null, null, null) { }
+        public RemoveAllScenes(byte? sequenceNumber, ushort? groupId)
+            : this(ZclDisableDefaultResponse.DefaultResponseEnabled, sequenceNumber, groupId) { }
+        public RemoveAllScenes(ZclDisableDefaultResponse? disableDefaultResponse, byte? sequenceNumber, ushort? groupId)
+            : base(ZclClusterId.Scenes, ZclFrameType.ClusterSpecific, ZclDirection.ClientToServer, disableDefaultResponse, ZclManufacturerCode.None, sequenceNumber, COMMAND_ID)
+        {
+            this.groupId = groupId;
+        }
+        public RemoveAllScenes(ZclCommand command)
+        {
+            Parse(command);
+        }
+        public override bool MatchHeader(ZclCommand command)
+        {
+            if (command.ClusterId != ZclClusterId.Scenes)
+                return false;
+            if (command.FrameType != ZclFrameType.ClusterSpecific)
+                return false;
+            if (command.Direction != ZclDirection.ClientToServer)
+                return false;
+            if (command.ManufacturerCode != ZclManufacturerCode.None)
+                return false;
+            if (command.CommandId != COMMAND_ID)
+                return false;
+            return true;
+        }
+        public override void Parse(ZclCommand command)
+        {
+            if (!MatchHeader(command))
+                throw new MatchHeaderException(string.Format("Not a {0} command", GetType().Name), command);
+            base.Parse(command);
+            PayloadReader reader = new PayloadReader(Payload);
+            try
+            {
+                groupId = reader.GetUInt16();
+            }
+            catch (EndOfPayloadException ex)
+            {
+                throw new MalformedCommandException(string.Format("Malformed {0} command", GetType().Name), command, ex);
+            }
+        }
+        public override void WriteToPayload(PayloadWriter writer)
+        {
+            base.WriteToPayload(writer);
+            writer.AddUInt16(GroupId);
+        }
+        public override bool Match(ZclCommand command)
+        {
+            if (!base.Match(command))
+                return false;
+            RemoveAllScenes other = As<RemoveAllScenes>(command);
+            if (other == null)
+                return false;
+            if (!Match(this.groupId, other.groupId))
+                return false;
+            return true;
+        }
+        public override string ToString()
+        {
+            ZigBeeCommandString text = new ZigBeeCommandString(GetType().Name);
+            text.AddField("groupId", "{0}", groupId);
+            AddFieldStrings(text, "sequenceNumber", "disableDefaultResponse");
+            return text.ToString();
+        }
+    }
+}

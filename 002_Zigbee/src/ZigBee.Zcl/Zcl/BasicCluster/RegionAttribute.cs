@@ -1,0 +1,73 @@
+using ZigBee.Zcl.Foundation;
+
+/* component.end */
+
+namespace ZigBee.Zcl.BasicCluster
+{
+	/// <summary>
+	/// Implements the Zigbee Cluster Library Region attribute.
+	/// </summary>
+	///
+	/* component.begin: RegionAttribute class */
+	public class RegionAttribute : ZclAttribute
+	{
+		// Constants
+		
+		/// <summary>
+		/// ZCL cluster ID. See <see cref="ZclClusterId"/>
+		/// </summary>
+		public const ZclClusterId CLUSTER_ID = ZclClusterId.Basic;
+		
+		/// <summary>
+		/// Default ZCL manufacturer code. See <see cref="ZclManufacturerCode"/>
+		/// </summary>
+		public const ZclManufacturerCode
+			MANUFACTURER_CODE = ZclManufacturerCode.None;
+		
+		/// <summary>
+		/// ZCL data type. See <see cref="ZclDataType"/>
+		/// </summary>
+		public const ZclDataType DATA_TYPE = ZclDataType.Enum8;
+		
+		/// <summary>
+		/// ZCL attribute ID, in the context of ZclClusterId.Basic.
+		/// </summary>
+		public const ushort ATTRIBUTE_ID = 0x4010;
+		
+		/// <summary>
+		/// Create a Region attribute object, with default manufacturer code.
+		/// </summary>
+		public
+		RegionAttribute() :
+			base( CLUSTER_ID, ( ushort ) ATTRIBUTE_ID,
+				MANUFACTURER_CODE, DATA_TYPE )
+		{
+		} // BasicCluster.RegionAttribute
+		
+		/// <summary>
+		/// Create a Region attribute object, with specified status (e.g.
+		/// Unsupported), and default manufacturer code.
+		/// </summary>
+		public
+		RegionAttribute( ZclStatus status ) :
+			base( CLUSTER_ID, ( ushort ) ATTRIBUTE_ID,
+				MANUFACTURER_CODE, status, DATA_TYPE )
+		{
+		} // BasicCluster.RegionAttribute
+		
+		/// <summary>
+		/// Create a Region attribute object, with specified properties, and
+		/// default manufacturer code.
+		/// </summary>
+		public
+		RegionAttribute( byte region ) :
+			base( CLUSTER_ID, ( ushort ) ATTRIBUTE_ID,
+				MANUFACTURER_CODE, ZclStatus.SUCCESS,
+				new ZclAttributeData( DATA_TYPE, region ) )
+		{
+		} // BasicCluster.RegionAttribute
+
+	} // BasicCluster.RegionAttribute
+	/* component.end */
+
+} // namespace ZigBee.Zcl.BasicCluster

@@ -1,0 +1,73 @@
+using ZigBee.Zcl.Foundation;
+
+/* component.end */
+
+namespace ZigBee.Zcl.BasicCluster
+{
+	/// <summary>
+	/// Implements the Zigbee Cluster Library SerialNumber attribute.
+	/// </summary>
+	///
+	/* component.begin: SerialNumberAttribute class */
+	public class SerialNumberAttribute : ZclAttribute
+	{
+		// Constants
+		
+		/// <summary>
+		/// ZCL cluster ID. See <see cref="ZclClusterId"/>
+		/// </summary>
+		public const ZclClusterId CLUSTER_ID = ZclClusterId.Basic;
+		
+		/// <summary>
+		/// Default ZCL manufacturer code. See <see cref="ZclManufacturerCode"/>
+		/// </summary>
+		public const ZclManufacturerCode
+			MANUFACTURER_CODE = ZclManufacturerCode.None;
+		
+		/// <summary>
+		/// ZCL data type. See <see cref="ZclDataType"/>
+		/// </summary>
+		public const ZclDataType DATA_TYPE = ZclDataType.OctetStr;
+		
+		/// <summary>
+		/// ZCL attribute ID, in the context of ZclClusterId.Basic.
+		/// </summary>
+		public const ushort ATTRIBUTE_ID = 0x4002;
+		
+		/// <summary>
+		/// Create a SerialNumber attribute object, with default manufacturer code.
+		/// </summary>
+		public
+		SerialNumberAttribute() :
+			base( CLUSTER_ID, ( ushort ) ATTRIBUTE_ID,
+				MANUFACTURER_CODE, DATA_TYPE )
+		{
+		} // BasicCluster.SerialNumberAttribute
+		
+		/// <summary>
+		/// Create a SerialNumber attribute object, with specified status (e.g.
+		/// Unsupported), and default manufacturer code.
+		/// </summary>
+		public
+		SerialNumberAttribute( ZclStatus status ) :
+			base( CLUSTER_ID, ( ushort ) ATTRIBUTE_ID,
+				MANUFACTURER_CODE, status, DATA_TYPE )
+		{
+		} // BasicCluster.SerialNumberAttribute
+		
+		/// <summary>
+		/// Create a SerialNumber attribute object, with specified properties, and
+		/// default manufacturer code.
+		/// </summary>
+		public
+		SerialNumberAttribute( string serialNumber ) :
+			base( CLUSTER_ID, ( ushort ) ATTRIBUTE_ID,
+				MANUFACTURER_CODE, ZclStatus.SUCCESS,
+				new ZclAttributeData( DATA_TYPE, serialNumber ) )
+		{
+		} // BasicCluster.SerialNumberAttribute
+
+	} // BasicCluster.SerialNumberAttribute
+	/* component.end */
+
+} // namespace ZigBee.Zcl.BasicCluster

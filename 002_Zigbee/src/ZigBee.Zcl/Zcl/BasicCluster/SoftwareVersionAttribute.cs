@@ -1,0 +1,74 @@
+using ZigBee.Zcl.Foundation;
+
+/* component.end */
+
+namespace ZigBee.Zcl.BasicCluster
+{
+	/// <summary>
+	/// Implements the Zigbee Cluster Library SoftwareVersion attribute.
+	/// </summary>
+	///
+	/* component.begin: SoftwareVersionAttribute class */
+	public class SoftwareVersionAttribute : ZclAttribute
+	{
+		// Constants
+		
+		/// <summary>
+		/// ZCL cluster ID. See <see cref="ZclClusterId"/>
+		/// </summary>
+		public const ZclClusterId CLUSTER_ID = ZclClusterId.Basic;
+		
+		/// <summary>
+		/// Default ZCL manufacturer code. See <see cref="ZclManufacturerCode"/>
+		/// </summary>
+		public const ZclManufacturerCode
+			MANUFACTURER_CODE = ZclManufacturerCode.None;
+		
+		/// <summary>
+		/// ZCL data type. See <see cref="ZclDataType"/>
+		/// </summary>
+		public const ZclDataType DATA_TYPE = ZclDataType.CharStr;
+		
+		/// <summary>
+		/// ZCL attribute ID, in the context of ZclClusterId.Basic.
+		/// </summary>
+		public const ushort ATTRIBUTE_ID = 0x4000;
+		
+		/// <summary>
+		/// Create a SoftwareVersion attribute object, with default manufacturer
+		/// code.
+		/// </summary>
+		public
+		SoftwareVersionAttribute() :
+			base( CLUSTER_ID, ( ushort ) ATTRIBUTE_ID,
+				MANUFACTURER_CODE, DATA_TYPE )
+		{
+		} // BasicCluster.SoftwareVersionAttribute
+		
+		/// <summary>
+		/// Create a SoftwareVersion attribute object, with specified status (e.g.
+		/// Unsupported), and default manufacturer code.
+		/// </summary>
+		public
+		SoftwareVersionAttribute( ZclStatus status ) :
+			base( CLUSTER_ID, ( ushort ) ATTRIBUTE_ID,
+				MANUFACTURER_CODE, status, DATA_TYPE )
+		{
+		} // BasicCluster.SoftwareVersionAttribute
+		
+		/// <summary>
+		/// Create a SoftwareVersion attribute object, with specified properties, and
+		///  default manufacturer code.
+		/// </summary>
+		public
+		SoftwareVersionAttribute( string softwareVersion ) :
+			base( CLUSTER_ID, ( ushort ) ATTRIBUTE_ID,
+				MANUFACTURER_CODE, ZclStatus.SUCCESS,
+				new ZclAttributeData( DATA_TYPE, softwareVersion ) )
+		{
+		} // BasicCluster.SoftwareVersionAttribute
+
+	} // BasicCluster.SoftwareVersionAttribute
+	/* component.end */
+
+} // namespace ZigBee.Zcl.BasicCluster

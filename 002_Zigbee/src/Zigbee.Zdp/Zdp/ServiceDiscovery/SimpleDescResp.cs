@@ -1,0 +1,293 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+
+namespace ZigBee.Zdp.ServiceDiscovery
+{
+    public struct SimpleDescriptor
+    {
+        public byte endpoint;
+        public ushort appProfileId;
+        public ushort appDeviceId;
+        public byte appDeviceVersion;
+        public List<ZigBee.Zcl.ZclClusterId> appInputClusterList;
+        public List<ZigBee.Zcl.ZclClusterId> appOutputClusterList;
+
+        public byte Length { get { return (byte)(8 + (2 * appInputClusterList.Count) + (2 * appOutputClusterList.Count)); } }
+
+        public override bool Equals(object obj)
+        {
+            if (object.ReferenceEquals(this, obj))
+                return true;
+
+            SimpleDescriptor n2 = (SimpleDescriptor)obj;
+            if (this.endpoint != n2.endpoint) return false;
+            if (this.appProfileId != n2.appProfileId) return false;
+            if (this.appDeviceId != n2.appDeviceId) return false;
+            if (this.appDeviceVersion != n2.appDeviceVersion) return false;
+            if (this.appInputClusterList.Count != n2.appInputClusterList.Count) return false;
+            if (this.appOutputClusterList.Count != n2.appOutputClusterList.Count) return false;
+
+            return true;
+        }
+
+        public override string ToString()
+        {
+            string iclist = "";
+            string oclist = "";
+            foreach (ZigBee.Zcl.ZclClusterId id in appInputClusterList)
+            {
+                iclist = string.Format("{0} {1},", iclist, id);
+            }
+            foreach (ZigBee.Zcl.ZclClusterId id in appOutputClusterList)
+            {
+                oclist = string.Format("{0}{1},", oclist, id);
+            }
+            return string.Format("EP:{0}, DeviceId: 0x{1:X4}, ProfileId: 0x{2:X4}, version: {3}, in({4}), out({5})", endpoint, appDeviceId, appProfileId, appDeviceVersion, iclist, oclist);
+        }
+    }
+
+   
+    public class SimpleDescResp : ZdpCommand
+    {
+        public const UInt16 CLUSTER_ID = 0x8004;
+
+        private ZdpStatus? status = null;
+        private UInt16? nwkAddressOfInterest = null;
+        private SimpleDescriptor? simpleDescriptor;
+
+        public ZdpStatus Status
+        {
+            get
+            {
+                return this.status.Value;
+            }
+            set
+            {
+                this.status = value;
+            }
+        }
+
+        public UInt16 NwkAddressOfInterest
+        {
+            get
+            {
+                return this.nwkAddressOfInterest.Value;
+            }
+            set
+            {
+                this.nwkAddressOfInterest = value;
+            }
+        }
+
+        public ZigBee.Zdp.ServiceDiscovery.SimpleDescriptor SimpleDescriptor
+        {
+            get
+            {
+                return this.simpleDescriptor.Value;
+            }
+            set
+            {
+                this.simpleDescriptor = value;
+            }
+        }
+
+        public SimpleDescResp()
+          : this((ZdpStatus?)null, (ushort?)null, (SimpleDescriptor?)null, (byte?)null)
+        {
+        }
+
+        public SimpleDescResp(ZdpStatus? status, byte? sequenceNumber)
+          : this(status, (ushort?)null, (SimpleDescriptor?)null, sequenceNumber)
+        {
+        }
+
+        public SimpleDescResp(ZdpStatus? status, ushort? nwkAddressOfInterest, byte? sequenceNumber)
+          : this(status, nwkAddressOfInterest, (SimpleDescriptor?)null, sequenceNumber)
+        {
+        }
+
+        public SimpleDescResp(ZdpStatus? status, ushort? nwkAddressOfInterest, SimpleDescriptor? simpleDescriptor, byte? sequenceNumber)
+          : base(new ushort?(32772), sequenceNumber)
+        {
+            this.status = status;
+            this.nwkAddressOfInterest = nwkAddressOfInterest;
+            this.simpleDescriptor = simpleDescriptor;
+        }
+
+        public SimpleDescResp(ZdpCommand command)
+        {
+            Parse(command);
+        }
+
+        public override bool MatchHeader(ZdpCommand command)
+        {
+            if (command.ClusterId != CLUSTER_ID)
+                return false;
+
+            return true;
+        }
+
+        public override void Parse(ZdpCommand command)
+        {
+            if (!MatchHeader(command))
+                throw new MatchHeaderException(String.Format("Not a {0} command", GetType().Name), command);
+
+            base.Parse(command);
+
+            PayloadReader reader = new PayloadReader(Payload);
+            try
+            {
+                status = (ZdpStatus)reader.GetUInt8();
+                nwkAddressOfInterest = reader.GetUInt16();
+                var byteCount = (Byte)(reader.GetUInt8());
+                if (Status.Equals(ZdpStatus.Success))
+                {
+                    SimpleDescriptor n1;
+                    n1 = new SimpleDescriptor();
+                    n1.endpoint = reader.GetUInt8();
+                    n1.appProfileId = reader.GetUInt16();
+                    n1.appDeviceId = reader.GetUInt16();
+                    n1.appDeviceVersion = (byte)(reader.GetUInt8() & (0x0f));
+
+                    Byte numIc = (Byte)reader.GetUInt8();
+                    n1.appInputClusterList = new List<ZigBee.Zcl.ZclClusterId>((int)numIc);
+                    int i;
+                    for (i = 0; i < numIc; i++)
+                        n1.appInputClusterList.Add((ZigBee.Zcl.ZclClusterId)reader.GetUInt16());
+
+                    Byte numOc = (Byte)reader.GetUInt8();
+                    n1.appOutputClusterList = new List<ZigBee.Zcl.ZclClusterId>((int)numOc);
+                    for (i = 0; i < numOc; i++)
+                        n1.appOutputClusterList.Add((ZigBee.Zcl.ZclClusterId)reader.GetUInt16());
+
+                    if (byteCount != n1.Length)
+                        throw new MalformedCommandException(String.Format("Malformed {0} command", GetType().Name), command);
+
+                    this.simpleDescriptor = n1;
+                }
+                else {
+                    simpleDescriptor = null;
+                }
+            }
+            catch (EndOfPayloadException ex)
+            {
+                throw new MalformedCommandException(String.Format("Malformed {0} command", GetType().Name), command, ex);
+            }
+        }
+
+        public override void WriteToPayload(PayloadWriter writer)
+        {
+            base.WriteToPayload(writer);
+
+            writer.AddUInt8((byte)Status);
+            writer.AddUInt16(NwkAddressOfInterest);
+
+            if (Status.Equals(ZdpStatus.Success))
+            {
+                writer.AddUInt8(SimpleDescriptor.Length);
+                writer.AddUInt8(SimpleDescriptor.endpoint);
+                writer.AddUInt16(SimpleDescriptor.appProfileId);
+                writer.AddUInt16(SimpleDescriptor.appDeviceId);
+                writer.AddUInt8((byte)(SimpleDescriptor.appDeviceVersion & 0x0f));
+                writer.AddUInt8((byte)SimpleDescriptor.appInputClusterList.Count);
+
+                foreach (ZigBee.Zcl.ZclClusterId id in SimpleDescriptor.appInputClusterList)
+                {
+                    UInt16 cid = (UInt16)id;
+                    writer.AddUInt16(cid);
+                }
+
+                writer.AddUInt8((byte)SimpleDescriptor.appOutputClusterList.Count);
+                foreach (ZigBee.Zcl.ZclClusterId id in SimpleDescriptor.appOutputClusterList)
+                {
+                    UInt16 cid = (UInt16)id;
+                    writer.AddUInt16(cid);
+                }
+            }
+            else
+            {
+                writer.AddUInt8(0);
+            }
+        }
+
+        public override bool Match(ZdpCommand command)
+        {
+            if (!base.Match(command))
+                return false;
+
+            SimpleDescResp other = As<SimpleDescResp>(command);
+            if (other == null)
+                return false;
+
+            if (!Match(this.status, other.status))
+                return false;
+
+            if (!Match(this.nwkAddressOfInterest, other.nwkAddressOfInterest))
+                return false;
+
+            if (!Match(this.simpleDescriptor, other.simpleDescriptor))
+                return false;
+
+            return true;
+        }
+
+        public override string ToString()
+        {
+            ZigBeeCommandString s = new ZigBeeCommandString(this.GetType().Name);
+            s.AddField("status", "{0}", status);
+            s.AddField("nwkAddressOfInterest", "0x{0:X4}", nwkAddressOfInterest);
+            if(status == null || status.Value == ZdpStatus.Success)
+            {
+                s.AddField("simpleDescriptor", "{0}", SimpleDescriptorToString(simpleDescriptor));
+            }
+            AddFieldStrings(s, "sequenceNumber");
+
+            return s.ToString();
+        }
+
+        static private string SimpleDescriptorToString(SimpleDescriptor? simpleDescriptor)
+        {
+            if (simpleDescriptor == null)
+                return null;
+
+            List<string> text = new List<string>();
+            text.Add(string.Format(CultureInfo.InvariantCulture, "endPoint: {0}", simpleDescriptor.Value.endpoint));
+            text.Add(string.Format(CultureInfo.InvariantCulture, "profileId: 0x{0:X4}", simpleDescriptor.Value.appProfileId));
+            text.Add(string.Format(CultureInfo.InvariantCulture, "deviceId: 0x{0:X4}", simpleDescriptor.Value.appDeviceId));
+            text.Add(string.Format(CultureInfo.InvariantCulture, "deviceVersion: 0x{0:X2}", simpleDescriptor.Value.appDeviceVersion));
+            text.Add(string.Format(CultureInfo.InvariantCulture, "inClusterList: {0}", ListToString<ZigBee.Zcl.ZclClusterId>(simpleDescriptor.Value.appInputClusterList, "{0}")));
+            text.Add(string.Format(CultureInfo.InvariantCulture, "outClusterList: {0}", ListToString<ZigBee.Zcl.ZclClusterId>(simpleDescriptor.Value.appOutputClusterList, "{0}")));
+            return "{ " + String.Join(", ", text.ToArray()) + " }";
+        }
+
+        static private bool Match(SimpleDescriptor? a, SimpleDescriptor? b)
+        {
+            if (a == null || b == null)
+                return true;
+
+            if (a.Value.Length != b.Value.Length)
+                return false;
+
+            if (a.Value.endpoint != b.Value.endpoint)
+                return false;
+
+            if (a.Value.appProfileId != b.Value.appProfileId)
+                return false;
+
+            if (a.Value.appDeviceId != b.Value.appDeviceId)
+                return false;
+
+            if (a.Value.appDeviceVersion != b.Value.appDeviceVersion)
+                return false;
+
+            if (!Match<ZigBee.Zcl.ZclClusterId>(a.Value.appInputClusterList, b.Value.appInputClusterList))
+                return false;
+
+            if (!Match<ZigBee.Zcl.ZclClusterId>(a.Value.appOutputClusterList, b.Value.appOutputClusterList))
+                return false;
+
+            return true;
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace ZigBee.Zcl
+{
+    public enum ZclDirection
+    {
+        ClientToServer = 0x00,
+        ServerToClient = 0x01
+    }
+}

@@ -1,4 +1,3 @@
-using ZigBee.Internal;
 
 namespace ZigBee.Zcl.GroupsCluster
 {    

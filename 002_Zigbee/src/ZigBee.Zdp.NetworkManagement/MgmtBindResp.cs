@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using ZigBee.Internal;
 
 namespace ZigBee.Zdp.NetworkManagement
 {

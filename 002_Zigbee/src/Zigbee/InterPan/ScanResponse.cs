@@ -1,5 +1,4 @@
 using System;
-using ZigBee.Util;
 
 namespace ZigBee.InterPan
 {

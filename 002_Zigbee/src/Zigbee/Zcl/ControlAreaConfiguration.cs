@@ -1,5 +1,4 @@
 using System;
-using ZigBee.Device;
 using ZigBee.Zcl.Foundation;
 
 namespace ZigBee.Zcl.ControlAreaConfigurationCluster

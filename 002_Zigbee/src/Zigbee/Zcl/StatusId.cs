@@ -3,6 +3,7 @@ namespace ZigBee.Zcl
     public enum ZclStatus : byte
     {
         Success                     = 0x00,
+        SUCCESS                     = Success,
         Failure                     = 0x01,
 
         MalformedCommand            = 0x80,

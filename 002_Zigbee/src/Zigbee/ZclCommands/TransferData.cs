@@ -9,6 +9,11 @@ namespace ZigBee.Zcl.TunnelCluster
         public const byte COMMAND_ID = 0x40;
         public const ZclClusterId CLUSTER_ID = ZclClusterId.DataTransfer;
 
+        public enum CommandType : byte
+        {
+            ILIMessage = 0x01
+        }
+
         public byte? dataType;
         public Payload CommandData;
 

@@ -1,4 +1,3 @@
-using ZigBee.Device;
 using System.Collections.Generic;
 using System.Globalization;
 

@@ -47,7 +47,7 @@ namespace ZigBee.Zcl.ManualDimmerSync
 		public
 		ManualDimmerSync( byte? dimLevel, byte? sequenceNumber,
 			ZclDisableDefaultResponse? disableDefaultResponse ) :
-			base( ZclClusterId.ManualDimmerSync,
+			base( ZclClusterId.ManualDimmerSynchronization,
 				ZclFrameType.ClusterSpecific,
 				ZclDirection.ClientToServer,
 				disableDefaultResponse,

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using ZigBee.Util;
 
 namespace ZigBee.Zcl.Foundation
 {

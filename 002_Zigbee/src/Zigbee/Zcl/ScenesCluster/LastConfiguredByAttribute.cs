@@ -1,4 +1,3 @@
-using ZigBee.Util;
 using ZigBee.Zcl.Foundation;
 
 namespace ZigBee.Zcl.ScenesCluster

@@ -102,7 +102,7 @@ namespace ZigBee.Zcl.ControlAreaInformationCluster
             {
                 this.deviceIndex = reader.GetUInt8();
             }
-            catch (ZigBee.Zcl.Foundation.EndOfPayloadException e)
+            catch (ZigBee.EndOfPayloadException e)
             {
                 throw new MalformedCommandException(String.Format("Malformed {0} command", this.GetType().Name), command, e);
             }
@@ -127,7 +127,7 @@ namespace ZigBee.Zcl.ControlAreaInformationCluster
                 return false;
             }
 
-            if (!ZigBee.Zcl.ZigBeeCommand.Match(this.deviceIndex, other.deviceIndex))
+            if (!ZigBee.ZigBeeCommand.Match(this.deviceIndex, other.deviceIndex))
             {
                 return false;
             }

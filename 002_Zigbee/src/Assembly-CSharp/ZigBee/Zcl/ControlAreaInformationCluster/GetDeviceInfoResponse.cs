@@ -182,7 +182,7 @@ namespace ZigBee.Zcl.ControlAreaInformationCluster
                     this.alarmList.Add( alarm );
                 }
             }
-            catch (ZigBee.Zcl.Foundation.EndOfPayloadException e)
+            catch (ZigBee.EndOfPayloadException e)
             {
                 throw new MalformedCommandException(String.Format("Malformed {0} command", this.GetType().Name), command, e);
             }
@@ -218,27 +218,27 @@ namespace ZigBee.Zcl.ControlAreaInformationCluster
                 return false;
             }
 
-            if (!ZigBee.Zcl.ZigBeeCommand.Match(this.networkAddress, other.networkAddress))
+            if (!ZigBee.ZigBeeCommand.Match(this.networkAddress, other.networkAddress))
             {
                 return false;
             }
 
-            if (!ZigBee.Zcl.ZigBeeCommand.Match(this.ieeeAddress, other.ieeeAddress))
+            if (!ZigBee.ZigBeeCommand.Match(this.ieeeAddress, other.ieeeAddress))
             {
                 return false;
             }
 
-            if (!ZigBee.Zcl.ZigBeeCommand.Match((byte?)this.deviceType, (byte?)other.deviceType))
+            if (!ZigBee.ZigBeeCommand.Match((byte?)this.deviceType, (byte?)other.deviceType))
             {
                 return false;
             }
 
-            if (!ZigBee.Zcl.ZigBeeCommand.Match((byte?)this.deviceStatus, (byte?)other.deviceStatus))
+            if (!ZigBee.ZigBeeCommand.Match((byte?)this.deviceStatus, (byte?)other.deviceStatus))
             {
                 return false;
             }
 
-            if (!ZigBee.Zcl.ZigBeeCommand.Match(this.capabilities, other.capabilities))
+            if (!ZigBee.ZigBeeCommand.Match(this.capabilities, other.capabilities))
             {
                 return false;
             }

@@ -31,7 +31,7 @@ namespace ZigBee.Zcl.Foundation
         /// List of the attributes to read. All attributes must be in the same cluster.
         /// </param>
         public ReadAttributes(Byte? sequenceNumber, ZclAttribute[] attributes)
-            : this(ZclCommand.ZclDisableDefaultResponse.DefaultResponseEnabled, sequenceNumber, attributes)
+            : this(ZclDisableDefaultResponse.DefaultResponseEnabled, sequenceNumber, attributes)
         {
         }
 

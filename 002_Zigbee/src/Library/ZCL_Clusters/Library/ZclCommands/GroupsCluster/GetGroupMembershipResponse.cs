@@ -41,7 +41,7 @@ namespace ZigBee.Zcl.GroupsCluster
         /// <param name="capacity">How many more groups this endpoint can support</param>
         /// <param name="groupList"> List of group IDs from the Group Table of the endpoint</param>    
         public GetGroupMembershipResponse(Byte? sequenceNumber, Byte? capacity, UInt16[] groupList)
-            : this(ZclCommand.ZclDisableDefaultResponse.DefaultResponseEnabled, sequenceNumber, capacity, groupList)
+            : this(ZclDisableDefaultResponse.DefaultResponseEnabled, sequenceNumber, capacity, groupList)
         {
         }
 

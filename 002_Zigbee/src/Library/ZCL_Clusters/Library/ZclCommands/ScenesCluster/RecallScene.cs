@@ -40,7 +40,7 @@ namespace ZigBee.Zcl.ScenesCluster
         /// <param name="groupId">Group ID for which specified scene is applicable</param>
         /// <param name="sceneId">Scene ID for scene to be recalled</param>    
         public RecallScene(Byte? sequenceNumber, UInt16? groupId, Byte? sceneId)
-            : this(ZclCommand.ZclDisableDefaultResponse.DefaultResponseEnabled, sequenceNumber, groupId, sceneId)
+            : this(ZclDisableDefaultResponse.DefaultResponseEnabled, sequenceNumber, groupId, sceneId)
         {
         }
 

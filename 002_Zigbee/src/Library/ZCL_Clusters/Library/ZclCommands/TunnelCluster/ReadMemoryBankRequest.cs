@@ -13,7 +13,7 @@ namespace ZigBee.Zcl.TunnelCluster
         public byte dataCount;
 
         public ReadMemoryBankRequest()
-            : this(null)
+            : this((byte?)null)
         {
 
         }

@@ -74,6 +74,6 @@ namespace ZigBee.Zcl.ScenesCluster
         public NameSupportAttribute(ZclStatus status) :
             base(CLUSTER_ID, ATTRIBUTE_ID, MANUFACTURER_CODE, status, DATA_TYPE) { }
         public NameSupportAttribute(byte[] name) :
-            base(CLUSTER_ID, ATTRIBUTE_ID, MANUFACTURER_CODE, ZclStatus.SUCCESS, new ZigBee.Zcl.Foundation.ZclAttributeData(DATA_TYPE, name)) { }
+            base(CLUSTER_ID, ATTRIBUTE_ID, MANUFACTURER_CODE, ZclStatus.SUCCESS, new ZigBee.Zcl.Foundation.ZclAttributeData(DATA_TYPE, (ulong)name[0])) { }
     }
 }

@@ -18,7 +18,7 @@ namespace ZigBee.Zcl.ScenesCluster
             : base(CLUSTER_ID, ATTRIBUTE_ID, MANUFACTURER_CODE, status, DATA_TYPE)
         { }
         public LastConfiguredByAttribute(byte[] name)
-            : base(CLUSTER_ID, ATTRIBUTE_ID, MANUFACTURER_CODE, ZclStatus.SUCCESS, new ZclAttributeData(DATA_TYPE, name))
+            : base(CLUSTER_ID, ATTRIBUTE_ID, MANUFACTURER_CODE, ZclStatus.SUCCESS, new ZclAttributeData(DATA_TYPE, new PayloadReader(new Payload(name)).GetUInt64()))
         { }
     }
 }

@@ -108,9 +108,12 @@ namespace ZigBee.Zcl.Foundation
             this.attributes = new List<ZclAttribute>();
             try
             {
-                UInt16 attributeId = reader.GetUInt16();
-                ZclAttribute attribute = new ZclAttribute(ClusterId, attributeId, ManufacturerCode);
-                this.attributes.Add(attribute);
+                while (!reader.EndOfPayload)
+                {
+                    UInt16 attributeId = reader.GetUInt16();
+                    ZclAttribute attribute = new ZclAttribute(ClusterId, attributeId, ManufacturerCode);
+                    this.attributes.Add(attribute);
+                }
             }
             catch (EndOfPayloadException ex)
             {

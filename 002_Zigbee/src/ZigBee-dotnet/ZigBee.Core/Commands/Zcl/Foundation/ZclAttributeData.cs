@@ -22,6 +22,7 @@ namespace ZigBee.Zcl.Foundation
                     case ZclDataType.UInt32: return 5;
                     case ZclDataType.IEEE: return 9;
                     case ZclDataType.NetworkKey: return 17;
+                    case ZclDataType.OctetStr:
                     case ZclDataType.CharStr: return 2 + dataString.Length;
                     default: return 0;
                 }
@@ -54,6 +55,7 @@ namespace ZigBee.Zcl.Foundation
                 case ZclDataType.UInt32: dataUnsigned = reader.GetUInt32(); break;
                 case ZclDataType.IEEE: dataUnsigned = reader.GetUInt64(); break;
                 case ZclDataType.NetworkKey: dataNetworkKey = reader.GetNetworkKey(); break;
+                case ZclDataType.OctetStr:
                 case ZclDataType.CharStr:
                     {
                         byte length = reader.GetUInt8();
@@ -109,6 +111,7 @@ namespace ZigBee.Zcl.Foundation
                 case ZclDataType.UInt32: writer.AddUInt32((uint)dataUnsigned); break;
                 case ZclDataType.IEEE: writer.AddUInt64(dataUnsigned); break;
                 case ZclDataType.NetworkKey: writer.AddNetworkKey(dataNetworkKey); break;
+                case ZclDataType.OctetStr:
                 case ZclDataType.CharStr:
                     writer.AddUInt8((byte)dataString.Length);
                     writer.AddString(dataString);
@@ -138,6 +141,7 @@ namespace ZigBee.Zcl.Foundation
                     return dataSigned.ToString();
                 case ZclDataType.IEEE: return Address.Long(dataUnsigned).ToString();
                 case ZclDataType.NetworkKey: return dataNetworkKey.ToString();
+                case ZclDataType.OctetStr:
                 case ZclDataType.CharStr: return dataString;
             }
             return null;

@@ -88,7 +88,7 @@ namespace ZigBee.Zcl.ManualDimmerSync
 		public override bool
 		MatchHeader( ZclCommand command )
 		{
-			if( command.ClusterId != ZclClusterId.OnOff )
+			if( command.ClusterId != ZclClusterId.ManualDimmerSynchronization )
 				return false;
 			if( command.FrameType != ZclFrameType.ClusterSpecific )
 				return false;

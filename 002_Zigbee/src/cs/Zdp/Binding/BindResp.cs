@@ -9,7 +9,7 @@ namespace ZigBee.Zdp.Binding
         /// <summary>
         ///   The cluster ID associated with a {@link BindResp}.
         /// </summary>
-        public const UInt16 CLUSTER_ID = 0x8031;
+        public const UInt16 CLUSTER_ID = 0x8021;
 
         #endregion // Constants
 

@@ -337,7 +337,7 @@ namespace ZigBee
                 case 'O':
                     if (strs.Length != 1)
                         goto default;
-                    return new Address(AddressingMode.Local);
+                    return new Address(AddressingMode.Local, null, endpoint);
                 case 'B':
                     if (strs.Length != 1)
                         goto default;
@@ -518,7 +518,7 @@ namespace ZigBee
                     return true;
             }
 
-            if (this.AddressingMode == AddressingMode.NotPresent)
+            if (this.AddressingMode == AddressingMode.NotPresent || this.AddressingMode == AddressingMode.Local)
                 return true;
 
             if (this.Target != rhs.Target)

@@ -52,7 +52,7 @@ namespace ZigBee.InterPan
         {
             this.frameControl = reader.GetUInt8();
             if(this.frameControl != 0x11 || this.frameControl == null)
-                throw new MalformedCommandException(string.Format("Invalid frame control value for a CLSN InterPan command: "), null);
+                throw new MalformedCommandException(string.Format("Invalid frame control value for a CLSN InterPan command: "), this);
             this.sequenceNumber = reader.GetUInt8();
             this.commandId = reader.GetUInt8();
             payload = reader.CopyRemaining();
@@ -82,7 +82,7 @@ namespace ZigBee.InterPan
 
         public virtual void WriteHeaderToPayload(PayloadWriter writer)
         {
-            writer.AddUInt8(0x00);
+            writer.AddUInt8(this.frameControl.Value);
             writer.AddUInt8(this.sequenceNumber.Value);
             writer.AddUInt8(this.commandId.Value);
         }

@@ -94,11 +94,9 @@ namespace Zentevik.Interoperability.Util
 
 	    public static UInt64 LittleEndianToUlong(byte[] data, byte startIndex, byte size)
         {
-		    byte octetLength = size;
 		    UInt64 returnValue = 0;
 		    for(byte i = startIndex; i < startIndex+size; i ++){
-			    octetLength-=1;
-			    returnValue += ((UInt64)data[i] << (8*octetLength));
+			    returnValue += ((UInt64)data[i] << (8*(i - startIndex)));
 		    }
 		    return returnValue;
 	    }
@@ -148,7 +146,7 @@ namespace Zentevik.Interoperability.Util
 	    public static UInt64 bitvalue(byte bit) 
         {
 
-		    if (bit > 64) {
+		    if (bit > 63) {
 			    return 0;
 		    }
 		    if (bit == 0) {

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using ZigBee;
 using Xunit;
 using Zentevik.Interoperability.Util;
@@ -15,6 +16,7 @@ namespace ZigBee.Tests
         [InlineData("G=0x0010")]
         [InlineData("B")]
         [InlineData("B.5")]
+        [InlineData("B=0xFFFD.1")]
         [InlineData("O")]
         [InlineData("O.4")]
         [InlineData("N")]
@@ -40,6 +42,8 @@ namespace ZigBee.Tests
             Assert.False(Address.Short(0x1234) == Address.Group(0x1234));
             Assert.False(Address.Short(0x1234) == Address.Short(0x1235));
             Assert.False(Address.Local() == Address.Broadcast());
+            Assert.Contains(Address.Parse("S=0x1234"), new HashSet<Address> { Address.Short(0x1234), Address.Local() });
+            Assert.Contains(Address.Parse("O"), new HashSet<Address> { Address.Local() });
         }
 
         [Fact]
@@ -118,6 +122,7 @@ namespace ZigBee.Tests
             Assert.Equal(new ulong[] { 0x0102030405060708 }, InteroperabilityUtil.StringArrayToUlongArray(new[] { "0102030405060708" }));
             Assert.Equal(new byte[] { 3, 4 }, InteroperabilityUtil.byteArrayToByteArray(new byte[] { 1, 2, 3, 4 }, 2, new byte[2], 2));
             Assert.Equal("3412**", new string(InteroperabilityUtil.DontCareField("0000**".ToCharArray(), 0, 4, "1234")));
+            Assert.Equal("*0312*", new string(InteroperabilityUtil.DontCareField("******".ToCharArray(), 1, 4, "123")));
             Assert.Equal("00****", new string(InteroperabilityUtil.DontCareField("000000".ToCharArray(), 2, 4, "*")));
 
             Assert.Equal(1ul, InteroperabilityUtil.bitvalue(0));

@@ -33,7 +33,9 @@ namespace ZigBee.Tests
         // Parses a received copy of the command through its typed constructor and checks it against the sent one.
         static T RoundTrip<T>(T sent) where T : ZclCommand
         {
-            T parsed = (T)Activator.CreateInstance(typeof(T), Receive(sent));
+            ZclCommand received = Receive(sent);
+            T parsed = (T)Activator.CreateInstance(typeof(T), received);
+            Assert.Equal(received.Payload.ToString(), Receive(parsed).Payload.ToString());
             Assert.Equal(sent, parsed);
             Assert.Equal(sent.ToString(), parsed.ToString());
             return parsed;
@@ -99,6 +101,7 @@ namespace ZigBee.Tests
             RoundTrip(new On(5, ZclDisableDefaultResponse.DefaultResponseEnabled));
             RoundTrip(new Off(5, ZclDisableDefaultResponse.DefaultResponseEnabled));
             RoundTrip(new ForceAutoMode(5, ZclDisableDefaultResponse.DefaultResponseEnabled));
+            Assert.Equal("0300", Receive(new ZigBee.Zcl.Foundation.ReadAttributes(5, new ZigBee.Zcl.Foundation.ZclAttribute[] { new MaxLevelAttribute() })).Payload.ToString());
         }
 
         [Fact]
@@ -121,6 +124,7 @@ namespace ZigBee.Tests
                 GetDeviceInfoResponseDorrevan.DeviceStatus_t.Missing, new[] { new GetDeviceInfoResponseDorrevan.AlarmRecord(2, 0x0008, 2000) }));
             RoundTrip(new GetQueryDeviceInfoResponse(ZclDisableDefaultResponse.OnlyOnError, 7, 0x1234, 0x0011223344556677, GetQueryDeviceInfoResponse.DeviceType_t.Router,
                 GetQueryDeviceInfoResponse.DeviceStatus_t.Present, 0x03, new[] { new GetQueryDeviceInfoResponse.AlarmRecord(3, 0x0300, 3000) }));
+            Assert.Contains("alarmCount: ?", new GetDeviceInfoResponseDorrevan().ToString());
             RoundTrip(new GetDeviceInfo(7, 1));
             RoundTrip(new GetDeviceCount(7));
             RoundTrip(new GetDeviceCountResponse(ZclDisableDefaultResponse.OnlyOnError, 7, 3));

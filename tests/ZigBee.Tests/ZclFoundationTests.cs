@@ -50,6 +50,7 @@ namespace ZigBee.Tests
             Assert.Equal("LED", parsed.Attributes[2].Value.ToString());
             Assert.Equal(response, parsed);
             Assert.Equal(request.ClusterId, parsed.ClusterId);
+            Assert.Equal("", Receive(new ReadAttributes(ZclClusterId.Basic, ZclManufacturerCode.None, ZclDisableDefaultResponse.OnlyOnError, 3)).Payload.ToString());
         }
 
         [Fact]
@@ -170,6 +171,10 @@ namespace ZigBee.Tests
 
             Assert.Equal("ABC", parsed.Attributes[0].Value.ToString());
             Assert.Equal("3", parsed.Attributes[1].Value.ToString());
+
+            ReadAttributesResponse uint24 = new ReadAttributesResponse(Received(ReadResponse, "000000220102030100002003"));
+            Assert.Equal(new[] { "197121", "3" }, uint24.Attributes.Select(a => a.Value.ToString()));
+            Assert.Equal("000000220102030100002003", Receive(uint24).Payload.ToString());
         }
 
         public static IEnumerable<object[]> FactoryCommands()
@@ -220,6 +225,7 @@ namespace ZigBee.Tests
 
             Assert.Equal(typeof(ZclCommand), parsed.GetType());
             Assert.Equal("0102", parsed.Payload.ToString());
+            Assert.Equal(typeof(ZclCommand), new ZclFactory().NewUsing(new ZclCommand(ZclClusterId.Basic, ZclFrameType.ClusterSpecific, ZclDirection.ClientToServer, null, ZclManufacturerCode.None, 1, 0x7F)).GetType());
         }
 
         [Fact]

@@ -127,6 +127,8 @@ namespace ZigBee.Tests
 
             Assert.Equal(new byte[] { 1, 3 }, RoundTrip(new MatchDescResp(ZdpStatus.Success, 0x1234, new byte[] { 1, 3 }, 5)).MatchList);
             RoundTrip(new MatchDescReq(0xFFFD, 0x0104, new ushort[] { 0x0006 }, new ushort[] { 0x0008 }, 5));
+            RoundTrip(new MatchDescReq(0xFFFD, 0x0104, new ushort[] { 0x0006 }, 5));
+            Assert.Equal("81341200", Receive(new MatchDescResp(ZdpStatus.DeviceNotFound, 0x1234, 5)).Payload.ToString());
         }
 
         [Fact]
@@ -136,6 +138,7 @@ namespace ZigBee.Tests
             Assert.Equal("84", Receive(new MgmtLqiResp(ZdpStatus.NotSupported, null, null, 7)).Payload.ToString());
             Assert.Equal(ZdpStatus.NotSupported, RoundTrip(new MgmtLqiResp(ZdpStatus.NotSupported, null, null, 7)).Status);
             Assert.Equal(ZdpStatus.NotSupported, RoundTrip(new MgmtBindResp(ZdpStatus.NotSupported, 7)).Status);
+            Assert.Equal("00000000", Receive(new MgmtBindResp(ZdpStatus.Success, 0, 0, 7)).Payload.ToString());
 
             // A truncated payload
             ZdpCommand lqi = Receive(new MgmtLqiResp(ZdpStatus.Success, 1, 0, new[] { Neighbor }, 3));

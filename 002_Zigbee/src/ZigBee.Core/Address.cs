@@ -340,7 +340,7 @@ namespace ZigBee
                     return new Address(AddressingMode.Local, null, endpoint);
                 case 'B':
                     if (strs.Length != 1)
-                        goto default;
+                        return new Address(AddressingMode.Broadcast, ParseShortAddress(strs[1]), endpoint);
                     else
                         if (endpoint != null)
                             return Address.Broadcast(endpoint.Value);
@@ -529,7 +529,9 @@ namespace ZigBee
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            if (this.AddressingMode == AddressingMode.NotPresent || this.AddressingMode == AddressingMode.Local)
+                return this.mode.GetHashCode();
+            return this.mode.GetHashCode() ^ this.addr.GetHashCode();
         }
 
         public static bool operator ==(Address addr1, Address addr2)

@@ -197,7 +197,7 @@ namespace ZigBee.Zcl.ControlAreaInformationCluster
             builder.AddField("ieeeAddress", "0x{0:X4}", ieeeAddress);
             builder.AddField("deviceType", "{0}", deviceType);
             builder.AddField("deviceStatus", "{0}", deviceStatus);
-            builder.AddField("alarmCount", "{0}", alarmList.Count);
+            builder.AddField("alarmCount", "{0}", alarmList == null ? (int?)null : alarmList.Count);
             builder.AddField("alarmList", "{0}", AlarmListToString(alarmList));
             AddFieldStrings(builder, "sequenceNumber", "disableDefaultResponse");
             return builder.ToString();

@@ -139,7 +139,7 @@ namespace ZigBee.Zdp.NetworkManagement
             {
                 writer.AddUInt8(BindingTableEntries);
                 writer.AddUInt8(StartIndex);
-                var bindingTableListArray = BindingTableList;
+                var bindingTableListArray = bindingTableList == null ? new BindingTableListRecord[0] : BindingTableList;
                 writer.AddUInt8((byte)bindingTableListArray.Length);
                 foreach (var bindingListRecord in bindingTableListArray)
                 {

@@ -90,8 +90,9 @@ namespace ZigBee.Zcl
         }
 
         public ZclCommand(ZclCommand message)
-            : this(message.ClusterId, message.FrameType, message.Direction, message.DisableDefaultResponse, message.ManufacturerCode, message.SequenceNumber, message.CommandId, new PayloadReader(message.payload))
+            : this(message.clusterId, message.frameType, message.direction, message.disableDefaultResponse, message.manufacturerCode, message.sequenceNumber, message.commandId)
         {
+            this.payload = new PayloadReader(message.payload).CopyRemaining();
         }
 
         public ZclCommand(ZclClusterId clusterId, ZclFrameType frameType, ZclDirection direction, ZclDisableDefaultResponse disableDefaultResponse, ZclManufacturerCode manufacturerCode, byte sequenceNumber, byte commandId, PayloadReader reader)

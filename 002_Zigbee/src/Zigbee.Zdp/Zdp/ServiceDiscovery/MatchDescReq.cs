@@ -68,6 +68,7 @@ namespace ZigBee.Zdp.ServiceDiscovery
             :this(nwkAddressOfInterest, profileId, sequenceNumber)
         {
             this.inClusterList = new List<ushort>(inClusterList);
+            this.outClusterList = new List<ushort>();
         }
 
         public MatchDescReq(UInt16? nwkAddressOfInterest, UInt16? profileId, Byte? sequenceNumber)

@@ -51,6 +51,7 @@ namespace ZigBee.Zcl.TunnelCluster
 
         public override void WriteToPayload(PayloadWriter writer)
         {
+            CommandData.Clear();
             PayloadWriter payloadWriter = new PayloadWriter(CommandData);
             payloadWriter.AddUInt16(iliOpCode);
             foreach (byte b in iliPayload)

@@ -53,6 +53,7 @@ namespace ZigBee.Zcl.TunnelCluster
 
         public override void WriteToPayload(PayloadWriter writer)
         {
+            this.iliPayload.Clear();
             PayloadWriter iliWriter = new PayloadWriter(this.iliPayload);
             iliWriter.AddUInt8(this.Status);
             iliWriter.AddUInt8(this.dataCount);

@@ -59,6 +59,7 @@ namespace ZigBee.Zcl.TunnelCluster
 
         public override void WriteToPayload(PayloadWriter writer)
         {
+            this.iliPayload.Clear();
             PayloadWriter iliWriter = new PayloadWriter(this.iliPayload);
             iliWriter.AddUInt8(this.subBank);
             iliWriter.AddUInt8(this.Bank);

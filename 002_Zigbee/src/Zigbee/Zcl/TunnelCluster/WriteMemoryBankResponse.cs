@@ -47,6 +47,7 @@ namespace ZigBee.Zcl.TunnelCluster
 
         public override void WriteToPayload(PayloadWriter writer)
         {
+            this.iliPayload.Clear();
             PayloadWriter iliWriter = new PayloadWriter(this.iliPayload);
             iliWriter.AddUInt8(this.Status);
             base.WriteToPayload(writer);

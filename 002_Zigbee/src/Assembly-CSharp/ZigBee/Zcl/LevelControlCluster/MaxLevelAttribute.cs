@@ -21,7 +21,7 @@ namespace ZigBee.Zcl.LevelControlCluster
         /// <summary>
         /// Attribute ID for the Max Level ID
         /// </summary>
-        public const UInt16 ATTRIBUTE_ID = 0x4000;
+        public const UInt16 ATTRIBUTE_ID = 0x0003;
         
         /// <summary>
         /// Constructor that builds a request for the Max Level Attribute to be returned.

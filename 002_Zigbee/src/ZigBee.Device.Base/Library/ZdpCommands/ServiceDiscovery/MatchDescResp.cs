@@ -96,7 +96,8 @@ namespace ZigBee.Zdp.ServiceDiscovery
             writer.AddUInt8((Byte)this.Status);
             writer.AddUInt16((UInt16)this.NwkAddressOfInterest);
 
-            //Match List
+            //Match List (none when the response was built without one)
+            List<Byte> matchList = this.matchList ?? new List<Byte>();
             if (matchList.Count > Byte.MaxValue)
             {
                 throw new MalformedCommandException(string.Format("Malformed {0} command", GetType().Name), this);

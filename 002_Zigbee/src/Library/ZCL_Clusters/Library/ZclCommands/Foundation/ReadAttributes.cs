@@ -130,6 +130,8 @@ namespace ZigBee.Zcl.Foundation
         {
             base.WriteToPayload(writer);
 
+            if (this.attributes == null) { return; }
+
             foreach (ZclAttribute attribute in this.attributes)
             {
                 writer.AddUInt16(attribute.AttributeId);

@@ -57,6 +57,7 @@ namespace ZigBee.Zcl.TunnelCluster
 
         public override void WriteToPayload(PayloadWriter writer)
         {
+            this.iliPayload.Clear();
             PayloadWriter tempwriter = new PayloadWriter(this.iliPayload);
             tempwriter.AddUInt8(this.subBank);
             tempwriter.AddUInt8(this.Bank);

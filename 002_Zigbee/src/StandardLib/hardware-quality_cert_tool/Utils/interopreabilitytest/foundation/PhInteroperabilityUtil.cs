@@ -79,7 +79,7 @@ namespace Zentevik.Interoperability.Util
 
 			    for (byte i = 0; i < field.Length; i += 2) 
                 {
-				    currentIndex = (byte)(field.Length-2-i+startIndex); //invert the message, because of little endian
+				    currentIndex = (byte)((field.Length+1)/2*2-2-i+startIndex); //invert the message, because of little endian
 				    if (i + 1 < field.Length) {
 					    packetString[currentIndex++] = tempArray [i];
 					    packetString[currentIndex++] = tempArray [i + 1];

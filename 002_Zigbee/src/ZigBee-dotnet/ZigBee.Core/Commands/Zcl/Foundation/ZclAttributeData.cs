@@ -18,6 +18,7 @@ namespace ZigBee.Zcl.Foundation
                     case ZclDataType.Enum8: return 2;
                     case ZclDataType.UInt16:
                     case ZclDataType.Int16: return 3;
+                    case ZclDataType.UInt24: return 4;
                     case ZclDataType.Bitmap32:
                     case ZclDataType.UInt32: return 5;
                     case ZclDataType.IEEE: return 9;
@@ -50,7 +51,7 @@ namespace ZigBee.Zcl.Foundation
                 case ZclDataType.Int8: dataSigned = reader.GetInt8(); break;
                 case ZclDataType.UInt16: dataUnsigned = reader.GetUInt16(); break;
                 case ZclDataType.Int16: dataSigned = reader.GetInt16(); break;
-                case ZclDataType.UInt24: break;
+                case ZclDataType.UInt24: dataUnsigned = reader.GetUInt16() | ((ulong)reader.GetUInt8() << 16); break;
                 case ZclDataType.Bitmap32:
                 case ZclDataType.UInt32: dataUnsigned = reader.GetUInt32(); break;
                 case ZclDataType.IEEE: dataUnsigned = reader.GetUInt64(); break;
@@ -106,7 +107,7 @@ namespace ZigBee.Zcl.Foundation
                 case ZclDataType.Int8: writer.AddInt8((sbyte)dataSigned); break;
                 case ZclDataType.UInt16: writer.AddUInt16((ushort)dataUnsigned); break;
                 case ZclDataType.Int16: writer.AddInt16((short)dataSigned); break;
-                case ZclDataType.UInt24: break;
+                case ZclDataType.UInt24: writer.AddUInt16((ushort)dataUnsigned); writer.AddUInt8((byte)(dataUnsigned >> 16)); break;
                 case ZclDataType.Bitmap32:
                 case ZclDataType.UInt32: writer.AddUInt32((uint)dataUnsigned); break;
                 case ZclDataType.IEEE: writer.AddUInt64(dataUnsigned); break;
@@ -134,6 +135,7 @@ namespace ZigBee.Zcl.Foundation
                 case ZclDataType.UInt8:
                 case ZclDataType.Enum8:
                 case ZclDataType.UInt16:
+                case ZclDataType.UInt24:
                 case ZclDataType.UInt32:
                     return dataUnsigned.ToString();
                 case ZclDataType.Int8:

@@ -6,6 +6,7 @@ using ZigBee.Zcl.AreaStatusCluster;
 using ZigBee.Zcl.BlinkCluster;
 using ZigBee.Zcl.CommissioningCluster;
 using ZigBee.Zcl.ControlAreaInformationCluster;
+using ZigBee.Zcl.Foundation;
 using ZigBee.Zcl.GroupsCluster;
 using ZigBee.Zcl.IdentifyCluster;
 using ZigBee.Zcl.LevelControlCluster;
@@ -101,7 +102,7 @@ namespace ZigBee.Tests
             RoundTrip(new On(5, ZclDisableDefaultResponse.DefaultResponseEnabled));
             RoundTrip(new Off(5, ZclDisableDefaultResponse.DefaultResponseEnabled));
             RoundTrip(new ForceAutoMode(5, ZclDisableDefaultResponse.DefaultResponseEnabled));
-            Assert.Equal("0300", Receive(new ZigBee.Zcl.Foundation.ReadAttributes(5, new ZigBee.Zcl.Foundation.ZclAttribute[] { new MaxLevelAttribute() })).Payload.ToString());
+            Assert.Equal("0300", Receive(new ReadAttributes(5, new ZclAttribute[] { new MaxLevelAttribute() })).Payload.ToString());
         }
 
         [Fact]

@@ -1,8 +1,5 @@
-/* component.end */
-
 namespace ZigBee.InterPan
 {
-	/* component.begin: DeviceInfoEntry class */
 	public class DeviceInfoEntry
 	{
 		public ulong ieeeAddress;
@@ -81,6 +78,5 @@ namespace ZigBee.InterPan
 			return true;
 		} // InterPan.DeviceInfoEntry.Equals
 	} // InterPan.DeviceInfoEntry
-	/* component.end */
 
 } // namespace ZigBee.InterPan

@@ -1,14 +1,11 @@
 using ZigBee.Zcl.Foundation;
 
-/* component.end */
-
 namespace ZigBee.Zcl.BasicCluster
 {
 	/// <summary>
 	/// Implements the Zigbee Cluster Library HardwareVersion2 attribute.
 	/// </summary>
 	///
-	/* component.begin: HardwareVersion2Attribute class */
 	public class HardwareVersion2Attribute : ZclAttribute
 	{
 		// Constants
@@ -69,6 +66,5 @@ namespace ZigBee.Zcl.BasicCluster
 		} // BasicCluster.HardwareVersion2Attribute
 
 	} // BasicCluster.HardwareVersion2Attribute
-	/* component.end */
 
 } // namespace ZigBee.Zcl.BasicCluster

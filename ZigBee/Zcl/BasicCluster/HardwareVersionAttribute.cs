@@ -1,14 +1,11 @@
 using ZigBee.Zcl.Foundation;
 
-/* component.end */
-
 namespace ZigBee.Zcl.BasicCluster
 {
 	/// <summary>
 	/// Implements the Zigbee Cluster Library HardwareVersion attribute.
 	/// </summary>
 	///
-	/* component.begin: HardwareVersionAttribute class */
 	public class HardwareVersionAttribute : ZclAttribute
 	{
 		// Constants
@@ -69,6 +66,5 @@ namespace ZigBee.Zcl.BasicCluster
 		} // BasicCluster.HardwareVersionAttribute
 
 	} // BasicCluster.HardwareVersionAttribute
-	/* component.end */
 
 } // namespace ZigBee.Zcl.BasicCluster

@@ -1,14 +1,11 @@
 using ZigBee.Zcl.Foundation;
 
-/* component.end */
-
 namespace ZigBee.Zcl.BasicCluster
 {
 	/// <summary>
 	/// Implements the Zigbee Cluster Library ModelIdentifier attribute.
 	/// </summary>
 	///
-	/* component.begin: ModelIdentifierAttribute class */
 	public class ModelIdentifierAttribute : ZclAttribute
 	{
 		// Constants
@@ -69,6 +66,5 @@ namespace ZigBee.Zcl.BasicCluster
 		} // BasicCluster.ModelIdentifierAttribute
 
 	} // BasicCluster.ModelIdentifierAttribute
-	/* component.end */
 
 } // namespace ZigBee.Zcl.BasicCluster

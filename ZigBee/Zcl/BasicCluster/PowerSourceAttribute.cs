@@ -1,14 +1,11 @@
 using ZigBee.Zcl.Foundation;
 
-/* component.end */
-
 namespace ZigBee.Zcl.BasicCluster
 {
 	/// <summary>
 	/// Implements the Zigbee Cluster Library PowerSource attribute.
 	/// </summary>
 	///
-	/* component.begin: PowerSourceAttribute class */
 	public class PowerSourceAttribute : ZclAttribute
 	{
 		// Constants
@@ -68,6 +65,5 @@ namespace ZigBee.Zcl.BasicCluster
 		} // BasicCluster.PowerSourceAttribute
 
 	} // BasicCluster.PowerSourceAttribute
-	/* component.end */
 
 } // namespace ZigBee.Zcl.BasicCluster

@@ -1,14 +1,11 @@
 using ZigBee.Zcl.Foundation;
 
-/* component.end */
-
 namespace ZigBee.Zcl.BasicCluster
 {
 	/// <summary>
 	/// Implements the Zigbee Cluster Library Region attribute.
 	/// </summary>
 	///
-	/* component.begin: RegionAttribute class */
 	public class RegionAttribute : ZclAttribute
 	{
 		// Constants
@@ -68,6 +65,5 @@ namespace ZigBee.Zcl.BasicCluster
 		} // BasicCluster.RegionAttribute
 
 	} // BasicCluster.RegionAttribute
-	/* component.end */
 
 } // namespace ZigBee.Zcl.BasicCluster

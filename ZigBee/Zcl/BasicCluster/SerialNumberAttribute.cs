@@ -1,14 +1,11 @@
 using ZigBee.Zcl.Foundation;
 
-/* component.end */
-
 namespace ZigBee.Zcl.BasicCluster
 {
 	/// <summary>
 	/// Implements the Zigbee Cluster Library SerialNumber attribute.
 	/// </summary>
 	///
-	/* component.begin: SerialNumberAttribute class */
 	public class SerialNumberAttribute : ZclAttribute
 	{
 		// Constants
@@ -68,6 +65,5 @@ namespace ZigBee.Zcl.BasicCluster
 		} // BasicCluster.SerialNumberAttribute
 
 	} // BasicCluster.SerialNumberAttribute
-	/* component.end */
 
 } // namespace ZigBee.Zcl.BasicCluster

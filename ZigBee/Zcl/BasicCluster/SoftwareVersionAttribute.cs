@@ -1,14 +1,11 @@
 using ZigBee.Zcl.Foundation;
 
-/* component.end */
-
 namespace ZigBee.Zcl.BasicCluster
 {
 	/// <summary>
 	/// Implements the Zigbee Cluster Library SoftwareVersion attribute.
 	/// </summary>
 	///
-	/* component.begin: SoftwareVersionAttribute class */
 	public class SoftwareVersionAttribute : ZclAttribute
 	{
 		// Constants
@@ -69,6 +66,5 @@ namespace ZigBee.Zcl.BasicCluster
 		} // BasicCluster.SoftwareVersionAttribute
 
 	} // BasicCluster.SoftwareVersionAttribute
-	/* component.end */
 
 } // namespace ZigBee.Zcl.BasicCluster

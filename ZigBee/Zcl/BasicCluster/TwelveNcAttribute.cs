@@ -1,14 +1,11 @@
 using ZigBee.Zcl.Foundation;
 
-/* component.end */
-
 namespace ZigBee.Zcl.BasicCluster
 {
 	/// <summary>
 	/// Implements the Zigbee Cluster Library TwelveNc attribute.
 	/// </summary>
 	///
-	/* component.begin: TwelveNcAttribute class */
 	public class TwelveNcAttribute : ZclAttribute
 	{
 		// Constants
@@ -68,6 +65,5 @@ namespace ZigBee.Zcl.BasicCluster
 		} // BasicCluster.TwelveNcAttribute
 
 	} // BasicCluster.TwelveNcAttribute
-	/* component.end */
 
 } // namespace ZigBee.Zcl.BasicCluster

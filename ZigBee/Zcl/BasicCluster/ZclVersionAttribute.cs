@@ -1,14 +1,11 @@
 using ZigBee.Zcl.Foundation;
 
-/* component.end */
-
 namespace ZigBee.Zcl.BasicCluster
 {
 	/// <summary>
 	/// Implements the Zigbee Cluster Library ZclVersion attribute.
 	/// </summary>
 	///
-	/* component.begin: ZclVersionAttribute class */
 	public class ZclVersionAttribute : ZclAttribute
 	{
 		// Constants
@@ -69,6 +66,5 @@ namespace ZigBee.Zcl.BasicCluster
 		} // BasicCluster.ZclVersionAttribute
 
 	} // BasicCluster.ZclVersionAttribute
-	/* component.end */
 
 } // namespace ZigBee.Zcl.BasicCluster

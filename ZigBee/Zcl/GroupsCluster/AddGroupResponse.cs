@@ -1,15 +1,12 @@
 using System;
 using System.Linq;
 
-/* component.end */
-
 namespace ZigBee.Zcl.GroupsCluster
 {
 	/// <summary>
 	/// Implements the Zigbee Cluster Library AddGroupResponse command.
 	/// </summary>
 	///
-	/* component.begin: AddGroupResponse class */
 	public class AddGroupResponse : ZclCommand
 	{
 		// Private fields
@@ -233,6 +230,5 @@ namespace ZigBee.Zcl.GroupsCluster
 		} // GroupsCluster.AddGroupResponse.ToString
 		
 	} // GroupsCluster.AddGroupResponse
-	/* component.end */
 
 } // namespace ZigBee.Zcl.GroupsCluster

@@ -1,15 +1,12 @@
 using System;
 using ZigBee.Zcl.Foundation;
 
-/* component.end */
-
 namespace ZigBee.Zcl.IlluminanceMeasurementCorrectionCluster
 {
 	/// <summary>
 	/// Implements the Zigbee Cluster Library ReflectionFactorCorrection attribute.
 	/// </summary>
 	///
-	/* component.begin: ReflectionFactorCorrectionAttribute class */
 	public class ReflectionFactorCorrectionAttribute : ZclAttribute
 	{
 		// Constants
@@ -70,6 +67,5 @@ namespace ZigBee.Zcl.IlluminanceMeasurementCorrectionCluster
 		} // IlluminanceMeasurementCorrectionCluster.ReflectionFactorCorrectionAttribute
 
 	} // IlluminanceMeasurementCorrectionCluster.ReflectionFactorCorrectionAttribute
-	/* component.end */
 
 } // namespace ZigBee.Zcl.IlluminanceMeasurementCorrectionCluster

@@ -1,15 +1,12 @@
 using System;
 using System.Linq;
 
-/* component.end */
-
 namespace ZigBee.Zcl.ManualDimmerSync
 {
 	/// <summary>
 	/// Implements the Zigbee Cluster Library ManualDimmerSync command.
 	/// </summary>
 	///
-	/* component.begin: ManualDimmerSync class */
 	public class ManualDimmerSync : ZclCommand
 	{
 		// Private fields
@@ -208,6 +205,5 @@ namespace ZigBee.Zcl.ManualDimmerSync
 		} // ManualDimmerSync.ManualDimmerSync.ToString
 		
 	} // ManualDimmerSync.ManualDimmerSync
-	/* component.end */
 
 } // namespace ZigBee.Zcl.ManualDimmerSync

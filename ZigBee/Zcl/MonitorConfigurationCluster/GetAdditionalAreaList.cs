@@ -1,15 +1,12 @@
 using System;
 using System.Linq;
 
-/* component.end */
-
 namespace ZigBee.Zcl.MonitorConfigurationCluster
 {
 	/// <summary>
 	/// Implements the Zigbee Cluster Library GetAdditionalAreaList command.
 	/// </summary>
 	///
-	/* component.begin: GetAdditionalAreaList class */
 	public class GetAdditionalAreaList : ZclCommand
 	{
 		// Constants
@@ -140,6 +137,5 @@ namespace ZigBee.Zcl.MonitorConfigurationCluster
 		} // MonitorConfigurationCluster.GetAdditionalAreaList.ToString
 		
 	} // MonitorConfigurationCluster.GetAdditionalAreaList
-	/* component.end */
 
 } // namespace ZigBee.Zcl.MonitorConfigurationCluster

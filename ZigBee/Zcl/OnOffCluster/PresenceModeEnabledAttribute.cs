@@ -1,15 +1,12 @@
 using System;
 using ZigBee.Zcl.Foundation;
 
-/* component.end */
-
 namespace ZigBee.Zcl.OnOffCluster
 {
 	/// <summary>
 	/// Implements the Zigbee Cluster Library PresenceModeEnabled attribute.
 	/// </summary>
 	///
-	/* component.begin: PresenceModeEnabledAttribute class */
 	public class PresenceModeEnabledAttribute : ZclAttribute
 	{
 		// Constants
@@ -70,6 +67,5 @@ namespace ZigBee.Zcl.OnOffCluster
 		} // OnOffCluster.PresenceModeEnabledAttribute
 
 	} // OnOffCluster.PresenceModeEnabledAttribute
-	/* component.end */
 
 } // namespace ZigBee.Zcl.OnOffCluster

@@ -13,9 +13,9 @@ namespace ZigBee
             key = new byte[N_ZCL_ATTRIBUTE_DATA_NWK_KEY_LEN];
 
         }
-        public NetworkKey(byte[] date)
+        public NetworkKey(byte[] data)
         {
-            key = date;
+            key = data;
         }
 
         public byte[] Key { get { return key; } set { key = value; } }

@@ -18,8 +18,8 @@ namespace ZigBee.Zcl.CommissioningCluster
             : base( ZclClusterId.Commissioning, ATTRIBUTE_ID, ZclManufacturerCode.None, status, ZclDataType.UInt16 )
         {}
 
-        public ConfigurationIdAttribute( UInt16 groupId )
-            : base( ZclClusterId.Commissioning, ATTRIBUTE_ID, ZclManufacturerCode.None, ZclStatus.SUCCESS, new ZclAttributeData(ZclDataType.UInt16, groupId) )
+        public ConfigurationIdAttribute( UInt16 configurationId )
+            : base( ZclClusterId.Commissioning, ATTRIBUTE_ID, ZclManufacturerCode.None, ZclStatus.SUCCESS, new ZclAttributeData(ZclDataType.UInt16, configurationId) )
         {}
     }
 }

@@ -28,12 +28,12 @@ namespace ZigBee.Zcl.CommissioningCluster
         }
 
         public ControlAreaIdAttribute(
-            ushort groupId
+            ushort controlAreaId
             ) :
             base(
                 CLUSTER_ID, ATTRIBUTE_ID, MANUFACTURER_CODE,
                 ZclStatus.SUCCESS, new ZclAttributeData(
-                    DATA_TYPE, (ulong)groupId
+                    DATA_TYPE, (ulong)controlAreaId
                 )
                 )
         {

@@ -18,8 +18,8 @@ namespace ZigBee.Zcl.CommissioningCluster
             : base( ZclClusterId.Commissioning, ATTRIBUTE_ID, ZclManufacturerCode.None, status, ZclDataType.UInt16 )
         {}
 
-        public HeartbeatIdAttribute( UInt16 groupId )
-            : base( ZclClusterId.Commissioning, ATTRIBUTE_ID, ZclManufacturerCode.None, ZclStatus.SUCCESS, new ZclAttributeData(ZclDataType.UInt16, groupId) )
+        public HeartbeatIdAttribute( UInt16 heartbeatId )
+            : base( ZclClusterId.Commissioning, ATTRIBUTE_ID, ZclManufacturerCode.None, ZclStatus.SUCCESS, new ZclAttributeData(ZclDataType.UInt16, heartbeatId) )
         {}
     }
 }

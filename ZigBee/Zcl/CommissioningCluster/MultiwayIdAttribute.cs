@@ -18,8 +18,8 @@ namespace ZigBee.Zcl.CommissioningCluster
             : base( ZclClusterId.Commissioning, ATTRIBUTE_ID, ZclManufacturerCode.None, status, ZclDataType.UInt16 )
         {}
 
-        public MultiwayIdAttribute( UInt16 groupId )
-            : base( ZclClusterId.Commissioning, ATTRIBUTE_ID, ZclManufacturerCode.None, ZclStatus.SUCCESS, new ZclAttributeData(ZclDataType.UInt16, groupId) )
+        public MultiwayIdAttribute( UInt16 multiwayId )
+            : base( ZclClusterId.Commissioning, ATTRIBUTE_ID, ZclManufacturerCode.None, ZclStatus.SUCCESS, new ZclAttributeData(ZclDataType.UInt16, multiwayId) )
         {}
     }
 }

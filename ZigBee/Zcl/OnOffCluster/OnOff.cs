@@ -102,8 +102,8 @@ namespace ZigBee.Zcl.OnOffCluster
         {
         }
 
-        public PowerUpStateAttribute(byte presenceMode)
-            : base(CLUSTER_ID, ATTRIBUTE_ID, MANUFACTURER_CODE, ZclStatus.Success, new Foundation.ZclAttributeData(DATA_TYPE, presenceMode))
+        public PowerUpStateAttribute(byte powerUpState)
+            : base(CLUSTER_ID, ATTRIBUTE_ID, MANUFACTURER_CODE, ZclStatus.Success, new Foundation.ZclAttributeData(DATA_TYPE, powerUpState))
         {
         }
     }

@@ -17,8 +17,8 @@ namespace ZigBee.Zcl.ScenesCluster
         public LastConfiguredByAttribute(ZclStatus status)
             : base(CLUSTER_ID, ATTRIBUTE_ID, MANUFACTURER_CODE, status, DATA_TYPE)
         { }
-        public LastConfiguredByAttribute(byte[] name)
-            : base(CLUSTER_ID, ATTRIBUTE_ID, MANUFACTURER_CODE, ZclStatus.SUCCESS, new ZclAttributeData(DATA_TYPE, new PayloadReader(new Payload(name)).GetUInt64()))
+        public LastConfiguredByAttribute(byte[] ieeeAddress)
+            : base(CLUSTER_ID, ATTRIBUTE_ID, MANUFACTURER_CODE, ZclStatus.SUCCESS, new ZclAttributeData(DATA_TYPE, new PayloadReader(new Payload(ieeeAddress)).GetUInt64()))
         { }
     }
 }

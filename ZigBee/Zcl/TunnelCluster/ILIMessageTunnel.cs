@@ -9,9 +9,9 @@ namespace ZigBee.Zcl.TunnelCluster
         {
         }
 
-        public ILIMessageTunnel(byte? sequenceNumber, ushort iliCmdID, Payload iliPayload) : this(sequenceNumber)
+        public ILIMessageTunnel(byte? sequenceNumber, ushort iliOpCode, Payload iliPayload) : this(sequenceNumber)
         {
-            this.iliOpCode = iliCmdID;
+            this.iliOpCode = iliOpCode;
             this.iliPayload = iliPayload;
         }
 

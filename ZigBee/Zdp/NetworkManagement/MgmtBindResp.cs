@@ -197,14 +197,14 @@ namespace ZigBee.Zdp.NetworkManagement
             {
                 builder.AddField("bindingTableEntries", "{0}", bindingTableEntries);
                 builder.AddField("startIndex", "{0}", startIndex);
-                builder.AddField("bindingTableList", "{0}", NeighborListToString(bindingTableList));
+                builder.AddField("bindingTableList", "{0}", BindingListToString(bindingTableList));
             }
             
             AddFieldStrings(builder, "sequenceNumber");
             return builder.ToString();
         }
 
-        private static string NeighborListToString(List<BindingTableListRecord> bindingList)
+        private static string BindingListToString(List<BindingTableListRecord> bindingList)
         {
             if (bindingList == null) {
                 return null;

@@ -20,13 +20,13 @@ namespace ZigBee.Zdp.ServiceDiscovery
             if (object.ReferenceEquals(this, obj))
                 return true;
 
-            SimpleDescriptor n2 = (SimpleDescriptor)obj;
-            if (this.endpoint != n2.endpoint) return false;
-            if (this.appProfileId != n2.appProfileId) return false;
-            if (this.appDeviceId != n2.appDeviceId) return false;
-            if (this.appDeviceVersion != n2.appDeviceVersion) return false;
-            if (this.appInputClusterList.Count != n2.appInputClusterList.Count) return false;
-            if (this.appOutputClusterList.Count != n2.appOutputClusterList.Count) return false;
+            SimpleDescriptor other = (SimpleDescriptor)obj;
+            if (this.endpoint != other.endpoint) return false;
+            if (this.appProfileId != other.appProfileId) return false;
+            if (this.appDeviceId != other.appDeviceId) return false;
+            if (this.appDeviceVersion != other.appDeviceVersion) return false;
+            if (this.appInputClusterList.Count != other.appInputClusterList.Count) return false;
+            if (this.appOutputClusterList.Count != other.appOutputClusterList.Count) return false;
 
             return true;
         }
@@ -143,28 +143,28 @@ namespace ZigBee.Zdp.ServiceDiscovery
                 var byteCount = (Byte)(reader.GetUInt8());
                 if (Status.Equals(ZdpStatus.Success))
                 {
-                    SimpleDescriptor n1;
-                    n1 = new SimpleDescriptor();
-                    n1.endpoint = reader.GetUInt8();
-                    n1.appProfileId = reader.GetUInt16();
-                    n1.appDeviceId = reader.GetUInt16();
-                    n1.appDeviceVersion = (byte)(reader.GetUInt8() & (0x0f));
+                    SimpleDescriptor descriptor;
+                    descriptor = new SimpleDescriptor();
+                    descriptor.endpoint = reader.GetUInt8();
+                    descriptor.appProfileId = reader.GetUInt16();
+                    descriptor.appDeviceId = reader.GetUInt16();
+                    descriptor.appDeviceVersion = (byte)(reader.GetUInt8() & (0x0f));
 
                     Byte numIc = (Byte)reader.GetUInt8();
-                    n1.appInputClusterList = new List<ZigBee.Zcl.ZclClusterId>((int)numIc);
+                    descriptor.appInputClusterList = new List<ZigBee.Zcl.ZclClusterId>((int)numIc);
                     int i;
                     for (i = 0; i < numIc; i++)
-                        n1.appInputClusterList.Add((ZigBee.Zcl.ZclClusterId)reader.GetUInt16());
+                        descriptor.appInputClusterList.Add((ZigBee.Zcl.ZclClusterId)reader.GetUInt16());
 
                     Byte numOc = (Byte)reader.GetUInt8();
-                    n1.appOutputClusterList = new List<ZigBee.Zcl.ZclClusterId>((int)numOc);
+                    descriptor.appOutputClusterList = new List<ZigBee.Zcl.ZclClusterId>((int)numOc);
                     for (i = 0; i < numOc; i++)
-                        n1.appOutputClusterList.Add((ZigBee.Zcl.ZclClusterId)reader.GetUInt16());
+                        descriptor.appOutputClusterList.Add((ZigBee.Zcl.ZclClusterId)reader.GetUInt16());
 
-                    if (byteCount != n1.Length)
+                    if (byteCount != descriptor.Length)
                         throw new MalformedCommandException(String.Format("Malformed {0} command", GetType().Name), command);
 
-                    this.simpleDescriptor = n1;
+                    this.simpleDescriptor = descriptor;
                 }
                 else {
                     simpleDescriptor = null;

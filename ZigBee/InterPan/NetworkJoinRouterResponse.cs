@@ -26,7 +26,7 @@ namespace ZigBee.InterPan
         /// <param name="status"></param>
         /// <param name="sequenceNumber"></param>
         public NetworkJoinRouterResponse(byte? sequenceNumber, uint? transactionID, byte? status)
-            : base(sequenceNumber, 0x13)
+            : base(sequenceNumber, COMMAND_ID)
         {
             this.transactionId = transactionID;
             this.status = status;

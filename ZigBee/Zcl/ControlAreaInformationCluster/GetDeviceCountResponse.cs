@@ -17,7 +17,7 @@ namespace ZigBee.Zcl.ControlAreaInformationCluster
 		{ }
 
 		public GetDeviceCountResponse(ZclDisableDefaultResponse? disableDefaultResponse, byte? sequenceNumber, byte? deviceCount)
-			: base(new ZclClusterId?(ZclClusterId.ControlAreaInformation), new ZclFrameType?(ZclFrameType.ClusterSpecific), new ZclDirection?(ZclDirection.ServerToClient), disableDefaultResponse, new ZclManufacturerCode?(ZclManufacturerCode.None), sequenceNumber, new byte?(COMMAND_ID))
+			: base(ZclClusterId.ControlAreaInformation, ZclFrameType.ClusterSpecific, ZclDirection.ServerToClient, disableDefaultResponse, ZclManufacturerCode.None, sequenceNumber, COMMAND_ID)
 		{
 			this.deviceCount = deviceCount;
 		}

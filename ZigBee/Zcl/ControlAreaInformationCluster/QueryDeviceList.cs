@@ -21,7 +21,7 @@ namespace ZigBee.Zcl.ControlAreaInformationCluster
 		{ }
 
 		public QueryDeviceList(ZclDisableDefaultResponse? disableDefaultResponse, byte? sequenceNumber, uint? capabilities)
-			: base(new ZclClusterId?(ZclClusterId.ControlAreaInformation), new ZclFrameType?(ZclFrameType.ClusterSpecific), new ZclDirection?(ZclDirection.ClientToServer), disableDefaultResponse, new ZclManufacturerCode?(ZclManufacturerCode.None), sequenceNumber, new byte?(COMMAND_ID))
+			: base(ZclClusterId.ControlAreaInformation, ZclFrameType.ClusterSpecific, ZclDirection.ClientToServer, disableDefaultResponse, ZclManufacturerCode.None, sequenceNumber, COMMAND_ID)
 		{
 			this.capabilities = capabilities;
 		}

@@ -147,7 +147,7 @@ namespace ZigBee.Zcl.Foundation
             // If no attribute is included, we must include a "success" attribute
             if (attributes.Count == 0)
             {
-                writer.AddUInt8(0);
+                writer.AddUInt8((byte)ZclStatus.Success);
             }
         }
 

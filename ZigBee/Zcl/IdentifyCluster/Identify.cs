@@ -45,7 +45,7 @@ namespace ZigBee.Zcl.IdentifyCluster
         /// <param name="sequenceNumber">Sequence number to distinguish commands.</param>
         /// <param name="identifyTime">How long, in seconds, the device should identify itself.</param>
         public Identify(ZclDisableDefaultResponse? disableDefaultResponse, byte? sequenceNumber, ushort? identifyTime)
-            : base(ZclClusterId.Identify, ZclFrameType.ClusterSpecific, ZclDirection.ClientToServer, disableDefaultResponse, ZclManufacturerCode.None, sequenceNumber, (byte?)0x00)
+            : base(ZclClusterId.Identify, ZclFrameType.ClusterSpecific, ZclDirection.ClientToServer, disableDefaultResponse, ZclManufacturerCode.None, sequenceNumber, COMMAND_ID)
         {
             this.identifyTime = identifyTime;
         }

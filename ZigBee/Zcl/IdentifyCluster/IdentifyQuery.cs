@@ -33,7 +33,7 @@ namespace ZigBee.Zcl.IdentifyCluster
         /// <param name="disableDefaultResponse">Whether or not the receiving device should respond.</param>
         /// <param name="sequenceNumber">Sequence number to distinguish commands.</param>
         public IdentifyQuery(ZclDisableDefaultResponse? disableDefaultResponse, byte? sequenceNumber)
-            : base(ZclClusterId.Identify, ZclFrameType.ClusterSpecific, ZclDirection.ClientToServer, disableDefaultResponse, ZclManufacturerCode.None, sequenceNumber, (byte?)0x01)
+            : base(ZclClusterId.Identify, ZclFrameType.ClusterSpecific, ZclDirection.ClientToServer, disableDefaultResponse, ZclManufacturerCode.None, sequenceNumber, COMMAND_ID)
         {
         }
         

@@ -28,7 +28,7 @@ namespace ZigBee.Zcl.IdentifyCluster
         /// <param name="sequenceNumber">Sequence number to distinguish commands.</param>
         /// <param name="remainingTime">No description.</param>
         public IdentifyQueryResponse(ZclDisableDefaultResponse? disableDefaultResponse, byte? sequenceNumber, ushort? remainingTime)
-            : base(ZclClusterId.Identify, ZclFrameType.ClusterSpecific, ZclDirection.ServerToClient, disableDefaultResponse, ZclManufacturerCode.None, sequenceNumber, (byte?)0x00)
+            : base(ZclClusterId.Identify, ZclFrameType.ClusterSpecific, ZclDirection.ServerToClient, disableDefaultResponse, ZclManufacturerCode.None, sequenceNumber, COMMAND_ID)
         {
             this.remainingTime = remainingTime;
         }

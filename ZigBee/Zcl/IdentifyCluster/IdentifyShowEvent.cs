@@ -45,7 +45,7 @@ namespace ZigBee.Zcl.IdentifyCluster
         /// <param name="sequenceNumber">Sequence number to distinguish commands.</param>
         /// <param name="eventId">Idenitfy cluster’s built-in identification effect.</param>
         public IdentifyShowEvent(ZclDisableDefaultResponse? disableDefaultResponse, byte? sequenceNumber, ushort? eventId)
-            : base(ZclClusterId.Identify, ZclFrameType.ClusterSpecific, ZclDirection.ClientToServer, disableDefaultResponse, ZclManufacturerCode.None, sequenceNumber, (byte?)0x41)
+            : base(ZclClusterId.Identify, ZclFrameType.ClusterSpecific, ZclDirection.ClientToServer, disableDefaultResponse, ZclManufacturerCode.None, sequenceNumber, COMMAND_ID)
         {
             this.eventId = eventId;
         }

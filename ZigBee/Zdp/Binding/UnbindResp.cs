@@ -2,7 +2,7 @@ namespace ZigBee.Zdp.Binding
 {
     public class UnbindResp : ZdpCommand
     {
-        public const ushort CLUSTER_ID = (ushort)32802;
+        public const ushort CLUSTER_ID = 0x8022;
 
         private ZdpStatus? status;
         public ZdpStatus Status

@@ -2,7 +2,7 @@ namespace ZigBee.Zdp.ServiceDiscovery
 {
     public class ActiveEndpointReq : ZdpCommand
     {
-        public const ushort CLUSTER_ID = (ushort)5;
+        public const ushort CLUSTER_ID = 0x0005;
 
         private ushort? nwkAddressOfInterest;
         public ushort NwkAddressOfInterest

@@ -72,7 +72,7 @@ namespace ZigBee.Zdp.ServiceDiscovery
         }
 
         public MatchDescReq(UInt16? nwkAddressOfInterest, UInt16? profileId, Byte? sequenceNumber)
-            : base(new UInt16?(6), sequenceNumber)
+            : base(CLUSTER_ID, sequenceNumber)
         {
             this.nwkAddressOfInterest = nwkAddressOfInterest;
             this.profileId = profileId;

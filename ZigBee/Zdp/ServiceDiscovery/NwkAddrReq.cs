@@ -2,7 +2,7 @@ namespace ZigBee.Zdp.ServiceDiscovery
 {
     public class NwkAddrReq : ZdpCommand
     {
-        public const ushort CLUSTER_ID = (ushort)0;
+        public const ushort CLUSTER_ID = 0x0000;
 
         private ulong? ieeeAddress;
         public ulong IeeeAddress

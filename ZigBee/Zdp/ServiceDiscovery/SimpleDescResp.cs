@@ -108,7 +108,7 @@ namespace ZigBee.Zdp.ServiceDiscovery
         }
 
         public SimpleDescResp(ZdpStatus? status, ushort? nwkAddressOfInterest, SimpleDescriptor? simpleDescriptor, byte? sequenceNumber)
-          : base(new ushort?(32772), sequenceNumber)
+          : base(CLUSTER_ID, sequenceNumber)
         {
             this.status = status;
             this.nwkAddressOfInterest = nwkAddressOfInterest;

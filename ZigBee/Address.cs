@@ -215,7 +215,7 @@ namespace ZigBee
         /// <param name="fTargetOnly">Return only the target address, and not the address mode or endpoint</param>
         string ToString(bool fTargetOnly)
         {
-            string s = "";
+            string s;
             ulong addr;
             switch (this.mode)
             {
@@ -453,7 +453,7 @@ namespace ZigBee
 
         public static Address Group(UInt16 target)
         {
-            return new Address(AddressingMode.Group, (ulong)target);
+            return new Address(AddressingMode.Group, target);
         }
 
         static ulong ParseLongAddress(string s)

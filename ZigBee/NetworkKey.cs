@@ -21,8 +21,7 @@ namespace ZigBee
         public byte[] Key { get { return key; } set { key = value; } }
         public override string ToString()
         {
-            string s = "";
-            s = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:X2}", Key[0]);
+            string s = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:X2}", Key[0]);
             for (int i = 1; i < N_ZCL_ATTRIBUTE_DATA_NWK_KEY_LEN; i++)
                 s += string.Format(System.Globalization.CultureInfo.InvariantCulture, ":{0:X2}", Key[i]);
             return s;

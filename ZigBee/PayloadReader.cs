@@ -48,11 +48,11 @@ namespace ZigBee
             {
                 return new Payload(this.payload.GetRange(this.index, (payload.Count - index)).ToArray());
             }
-            catch (ArgumentOutOfRangeException e)
+            catch (ArgumentOutOfRangeException)
             {
                 throw new EndOfPayloadException();
             }
-            catch (ArgumentException e)
+            catch (ArgumentException)
             {
                 throw new EndOfPayloadException();
             }
@@ -70,7 +70,7 @@ namespace ZigBee
                 result = payload[index];
                 index++;
             }
-            catch (ArgumentOutOfRangeException e)
+            catch (ArgumentOutOfRangeException)
             {
                 throw new EndOfPayloadException();
             }
@@ -89,7 +89,7 @@ namespace ZigBee
                 result = 0;
                 result += (sbyte)payload[index++];
             }
-            catch (ArgumentOutOfRangeException e)
+            catch (ArgumentOutOfRangeException)
             {
                 throw new EndOfPayloadException();
             }
@@ -110,7 +110,7 @@ namespace ZigBee
                 result += payload[index++];
                 result += (ushort)(payload[index++] << 8);
             }
-            catch (ArgumentOutOfRangeException e)
+            catch (ArgumentOutOfRangeException)
             {
                 throw new EndOfPayloadException();
             }
@@ -128,10 +128,10 @@ namespace ZigBee
             try
             {
                 result = 0;
-                result += (short)payload[index++];
+                result += payload[index++];
                 result += (short)(payload[index++] << 8);
             }
-            catch (ArgumentOutOfRangeException e)
+            catch (ArgumentOutOfRangeException)
             {
                 throw new EndOfPayloadException();
             }
@@ -154,7 +154,7 @@ namespace ZigBee
                 result += ((uint)payload[index++] << 16);
                 result += ((uint)payload[index++] << 24);
             }
-            catch (ArgumentOutOfRangeException e)
+            catch (ArgumentOutOfRangeException)
             {
                 throw new EndOfPayloadException();
             }
@@ -181,7 +181,7 @@ namespace ZigBee
                 result += ((ulong)payload[index++] << 48);
                 result += ((ulong)payload[index++] << 56);
             }
-            catch (ArgumentOutOfRangeException e)
+            catch (ArgumentOutOfRangeException)
             {
                 throw new EndOfPayloadException();
             }
@@ -201,11 +201,11 @@ namespace ZigBee
                 index += 16;
                 return result;
             }
-            catch (ArgumentOutOfRangeException e)
+            catch (ArgumentOutOfRangeException)
             {
                 throw new EndOfPayloadException();
             }
-            catch (ArgumentException e)
+            catch (ArgumentException)
             {
                 throw new EndOfPayloadException();
             }
@@ -225,7 +225,7 @@ namespace ZigBee
                 index += length;
                 return result;
             }
-            catch (ArgumentOutOfRangeException e)
+            catch (ArgumentOutOfRangeException)
             {
                 throw new EndOfPayloadException();
             }

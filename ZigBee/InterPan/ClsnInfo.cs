@@ -127,17 +127,17 @@ namespace ZigBee.InterPan
         {
             List<string> list = new List<string>();
             list.Add(String.Format("factoryNew: {0}",
-                (factoryNew == null ? "?" : ((object)FactoryNew).ToString())));
+                (factoryNew == null ? "?" : FactoryNew.ToString())));
             list.Add(String.Format("addressAssignmentCapable: {0}",
-                (addressAssignmentCapable == null) ? "?" : (((object)AddressAssignmentCapable).ToString())));
+                (addressAssignmentCapable == null) ? "?" : (AddressAssignmentCapable.ToString())));
             list.Add(String.Format("touchLinkInitiator: {0}",
-                (touchLinkInitiator == null ? "?" : ((object)TouchLinkInitiator).ToString())));
+                (touchLinkInitiator == null ? "?" : TouchLinkInitiator.ToString())));
             list.Add(String.Format("touchLinkTimeWindow: {0}",
-                (touchLinkTimeWindow == null ? "?" : ((object)TouchLinkTimeWindow).ToString())));
+                (touchLinkTimeWindow == null ? "?" : TouchLinkTimeWindow.ToString())));
             list.Add(String.Format("buttonLinkInitiator: {0}",
-                (buttonLinkInitiator == null ? "?" : ((object)ButtonLinkInitiator).ToString())));
+                (buttonLinkInitiator == null ? "?" : ButtonLinkInitiator.ToString())));
             list.Add(String.Format("buttonLinkResponse: {0}",
-                (buttonLinkResponse == null ? "?" : ((object)ButtonLinkResponse).ToString())));
+                (buttonLinkResponse == null ? "?" : ButtonLinkResponse.ToString())));
             return "{ " + String.Join(", ", list.ToArray()) + " }";
         }
 

@@ -4,7 +4,7 @@ namespace ZigBee.InterPan
 {
     public class DeviceInfoRequest : InterPanCommand
     {
-        public const byte COMMAND_ID = (byte)2;
+        public const byte COMMAND_ID = 0x02;
 
         private uint? transactionId;
         private byte? startIndex;

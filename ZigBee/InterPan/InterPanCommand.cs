@@ -93,9 +93,8 @@ namespace ZigBee.InterPan
 
         public virtual bool Match(InterPanCommand command)
         {
-            var external = command;
-            if (!ZigBeeCommand.Match(this.sequenceNumber, external.sequenceNumber)) return false;
-            if (!ZigBeeCommand.Match(this.commandId, external.commandId)) return false;
+            if (!ZigBeeCommand.Match(this.sequenceNumber, command.sequenceNumber)) return false;
+            if (!ZigBeeCommand.Match(this.commandId, command.commandId)) return false;
             return true;
         }
 

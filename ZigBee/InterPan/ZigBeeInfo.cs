@@ -53,9 +53,9 @@ namespace ZigBee.InterPan
         {
             List<string> list = new List<string>();
             list.Add(String.Format("logicalType: {0}",
-                (this.logicalType == null ? "?" : ((object)this.LogicalType).ToString())));
+                (this.logicalType == null ? "?" : this.LogicalType.ToString())));
             list.Add(String.Format("rxOnWhenIdle: {0}",
-                (this.rxOnWhenIdle == null ? "?" : ((object)this.RxOnWhenIdle).ToString())));
+                (this.rxOnWhenIdle == null ? "?" : this.RxOnWhenIdle.ToString())));
             return "{ " + String.Join(", ", list.ToArray()) + " }";
         }
 

@@ -130,14 +130,13 @@ namespace ZigBee.Zcl
 
         public virtual bool Match(ZclCommand command)
         {
-            ZclCommand command2 = command;
-            if (!Match(this.clusterId, command2.clusterId)) return false;
-            if (!Match(this.frameType, command2.frameType)) return false;
-            if (!Match(this.direction, command2.direction)) return false;
-            if (!Match(this.disableDefaultResponse, command2.disableDefaultResponse)) return false;
-            if (!Match(this.manufacturerCode, command2.manufacturerCode)) return false;
-            if (!Match(this.sequenceNumber, command2.sequenceNumber)) return false;
-            if (!Match(this.commandId, command2.commandId)) return false;
+            if (!Match(this.clusterId, command.clusterId)) return false;
+            if (!Match(this.frameType, command.frameType)) return false;
+            if (!Match(this.direction, command.direction)) return false;
+            if (!Match(this.disableDefaultResponse, command.disableDefaultResponse)) return false;
+            if (!Match(this.manufacturerCode, command.manufacturerCode)) return false;
+            if (!Match(this.sequenceNumber, command.sequenceNumber)) return false;
+            if (!Match(this.commandId, command.commandId)) return false;
             return true;
         }
 

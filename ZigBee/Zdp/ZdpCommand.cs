@@ -88,9 +88,8 @@ namespace ZigBee.Zdp
 
         public virtual bool Match(ZdpCommand command)
         {
-            ZdpCommand command2 = command;
-            if (!Match(this.clusterId, command2.clusterId)) return false;
-            if (!Match(this.sequenceNumber, command2.sequenceNumber)) return false;
+            if (!Match(this.clusterId, command.clusterId)) return false;
+            if (!Match(this.sequenceNumber, command.sequenceNumber)) return false;
             return true;
         }
 

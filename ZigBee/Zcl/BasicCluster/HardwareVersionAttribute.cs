@@ -37,7 +37,7 @@ namespace ZigBee.Zcl.BasicCluster
 		/// </summary>
 		public
 		HardwareVersionAttribute() :
-			base( CLUSTER_ID, ( ushort ) ATTRIBUTE_ID,
+			base( CLUSTER_ID, ATTRIBUTE_ID,
 				MANUFACTURER_CODE, DATA_TYPE )
 		{
 		} // BasicCluster.HardwareVersionAttribute
@@ -48,7 +48,7 @@ namespace ZigBee.Zcl.BasicCluster
 		/// </summary>
 		public
 		HardwareVersionAttribute( ZclStatus status ) :
-			base( CLUSTER_ID, ( ushort ) ATTRIBUTE_ID,
+			base( CLUSTER_ID, ATTRIBUTE_ID,
 				MANUFACTURER_CODE, status, DATA_TYPE )
 		{
 		} // BasicCluster.HardwareVersionAttribute
@@ -59,7 +59,7 @@ namespace ZigBee.Zcl.BasicCluster
 		/// </summary>
 		public
 		HardwareVersionAttribute( byte hardwareVersion ) :
-			base( CLUSTER_ID, ( ushort ) ATTRIBUTE_ID,
+			base( CLUSTER_ID, ATTRIBUTE_ID,
 				MANUFACTURER_CODE, ZclStatus.SUCCESS,
 				new ZclAttributeData( DATA_TYPE, hardwareVersion ) )
 		{

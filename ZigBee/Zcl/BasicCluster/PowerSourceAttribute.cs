@@ -36,7 +36,7 @@ namespace ZigBee.Zcl.BasicCluster
 		/// </summary>
 		public
 		PowerSourceAttribute() :
-			base( CLUSTER_ID, ( ushort ) ATTRIBUTE_ID,
+			base( CLUSTER_ID, ATTRIBUTE_ID,
 				MANUFACTURER_CODE, DATA_TYPE )
 		{
 		} // BasicCluster.PowerSourceAttribute
@@ -47,7 +47,7 @@ namespace ZigBee.Zcl.BasicCluster
 		/// </summary>
 		public
 		PowerSourceAttribute( ZclStatus status ) :
-			base( CLUSTER_ID, ( ushort ) ATTRIBUTE_ID,
+			base( CLUSTER_ID, ATTRIBUTE_ID,
 				MANUFACTURER_CODE, status, DATA_TYPE )
 		{
 		} // BasicCluster.PowerSourceAttribute
@@ -58,7 +58,7 @@ namespace ZigBee.Zcl.BasicCluster
 		/// </summary>
 		public
 		PowerSourceAttribute( byte pwrSrc ) :
-			base( CLUSTER_ID, ( ushort ) ATTRIBUTE_ID,
+			base( CLUSTER_ID, ATTRIBUTE_ID,
 				MANUFACTURER_CODE, ZclStatus.SUCCESS,
 				new ZclAttributeData( DATA_TYPE, pwrSrc ) )
 		{

@@ -36,7 +36,7 @@ namespace ZigBee.Zcl.BasicCluster
 		/// </summary>
 		public
 		RegionAttribute() :
-			base( CLUSTER_ID, ( ushort ) ATTRIBUTE_ID,
+			base( CLUSTER_ID, ATTRIBUTE_ID,
 				MANUFACTURER_CODE, DATA_TYPE )
 		{
 		} // BasicCluster.RegionAttribute
@@ -47,7 +47,7 @@ namespace ZigBee.Zcl.BasicCluster
 		/// </summary>
 		public
 		RegionAttribute( ZclStatus status ) :
-			base( CLUSTER_ID, ( ushort ) ATTRIBUTE_ID,
+			base( CLUSTER_ID, ATTRIBUTE_ID,
 				MANUFACTURER_CODE, status, DATA_TYPE )
 		{
 		} // BasicCluster.RegionAttribute
@@ -58,7 +58,7 @@ namespace ZigBee.Zcl.BasicCluster
 		/// </summary>
 		public
 		RegionAttribute( byte region ) :
-			base( CLUSTER_ID, ( ushort ) ATTRIBUTE_ID,
+			base( CLUSTER_ID, ATTRIBUTE_ID,
 				MANUFACTURER_CODE, ZclStatus.SUCCESS,
 				new ZclAttributeData( DATA_TYPE, region ) )
 		{

@@ -36,7 +36,7 @@ namespace ZigBee.Zcl.BasicCluster
 		/// </summary>
 		public
 		SerialNumberAttribute() :
-			base( CLUSTER_ID, ( ushort ) ATTRIBUTE_ID,
+			base( CLUSTER_ID, ATTRIBUTE_ID,
 				MANUFACTURER_CODE, DATA_TYPE )
 		{
 		} // BasicCluster.SerialNumberAttribute
@@ -47,7 +47,7 @@ namespace ZigBee.Zcl.BasicCluster
 		/// </summary>
 		public
 		SerialNumberAttribute( ZclStatus status ) :
-			base( CLUSTER_ID, ( ushort ) ATTRIBUTE_ID,
+			base( CLUSTER_ID, ATTRIBUTE_ID,
 				MANUFACTURER_CODE, status, DATA_TYPE )
 		{
 		} // BasicCluster.SerialNumberAttribute
@@ -58,7 +58,7 @@ namespace ZigBee.Zcl.BasicCluster
 		/// </summary>
 		public
 		SerialNumberAttribute( string serialNumber ) :
-			base( CLUSTER_ID, ( ushort ) ATTRIBUTE_ID,
+			base( CLUSTER_ID, ATTRIBUTE_ID,
 				MANUFACTURER_CODE, ZclStatus.SUCCESS,
 				new ZclAttributeData( DATA_TYPE, serialNumber ) )
 		{

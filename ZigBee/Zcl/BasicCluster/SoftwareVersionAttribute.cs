@@ -37,7 +37,7 @@ namespace ZigBee.Zcl.BasicCluster
 		/// </summary>
 		public
 		SoftwareVersionAttribute() :
-			base( CLUSTER_ID, ( ushort ) ATTRIBUTE_ID,
+			base( CLUSTER_ID, ATTRIBUTE_ID,
 				MANUFACTURER_CODE, DATA_TYPE )
 		{
 		} // BasicCluster.SoftwareVersionAttribute
@@ -48,7 +48,7 @@ namespace ZigBee.Zcl.BasicCluster
 		/// </summary>
 		public
 		SoftwareVersionAttribute( ZclStatus status ) :
-			base( CLUSTER_ID, ( ushort ) ATTRIBUTE_ID,
+			base( CLUSTER_ID, ATTRIBUTE_ID,
 				MANUFACTURER_CODE, status, DATA_TYPE )
 		{
 		} // BasicCluster.SoftwareVersionAttribute
@@ -59,7 +59,7 @@ namespace ZigBee.Zcl.BasicCluster
 		/// </summary>
 		public
 		SoftwareVersionAttribute( string softwareVersion ) :
-			base( CLUSTER_ID, ( ushort ) ATTRIBUTE_ID,
+			base( CLUSTER_ID, ATTRIBUTE_ID,
 				MANUFACTURER_CODE, ZclStatus.SUCCESS,
 				new ZclAttributeData( DATA_TYPE, softwareVersion ) )
 		{

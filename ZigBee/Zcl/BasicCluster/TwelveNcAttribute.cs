@@ -36,7 +36,7 @@ namespace ZigBee.Zcl.BasicCluster
 		/// </summary>
 		public
 		TwelveNcAttribute() :
-			base( CLUSTER_ID, ( ushort ) ATTRIBUTE_ID,
+			base( CLUSTER_ID, ATTRIBUTE_ID,
 				MANUFACTURER_CODE, DATA_TYPE )
 		{
 		} // BasicCluster.TwelveNcAttribute
@@ -47,7 +47,7 @@ namespace ZigBee.Zcl.BasicCluster
 		/// </summary>
 		public
 		TwelveNcAttribute( ZclStatus status ) :
-			base( CLUSTER_ID, ( ushort ) ATTRIBUTE_ID,
+			base( CLUSTER_ID, ATTRIBUTE_ID,
 				MANUFACTURER_CODE, status, DATA_TYPE )
 		{
 		} // BasicCluster.TwelveNcAttribute
@@ -58,7 +58,7 @@ namespace ZigBee.Zcl.BasicCluster
 		/// </summary>
 		public
 		TwelveNcAttribute( string twelveNc ) :
-			base( CLUSTER_ID, ( ushort ) ATTRIBUTE_ID,
+			base( CLUSTER_ID, ATTRIBUTE_ID,
 				MANUFACTURER_CODE, ZclStatus.SUCCESS,
 				new ZclAttributeData( DATA_TYPE, twelveNc ) )
 		{

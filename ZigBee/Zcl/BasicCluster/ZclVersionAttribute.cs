@@ -37,7 +37,7 @@ namespace ZigBee.Zcl.BasicCluster
 		/// </summary>
 		public
 		ZclVersionAttribute() :
-			base( CLUSTER_ID, ( ushort ) ATTRIBUTE_ID,
+			base( CLUSTER_ID, ATTRIBUTE_ID,
 				MANUFACTURER_CODE, DATA_TYPE )
 		{
 		} // BasicCluster.ZclVersionAttribute
@@ -48,7 +48,7 @@ namespace ZigBee.Zcl.BasicCluster
 		/// </summary>
 		public
 		ZclVersionAttribute( ZclStatus status ) :
-			base( CLUSTER_ID, ( ushort ) ATTRIBUTE_ID,
+			base( CLUSTER_ID, ATTRIBUTE_ID,
 				MANUFACTURER_CODE, status, DATA_TYPE )
 		{
 		} // BasicCluster.ZclVersionAttribute
@@ -59,7 +59,7 @@ namespace ZigBee.Zcl.BasicCluster
 		/// </summary>
 		public
 		ZclVersionAttribute( byte zclVersion ) :
-			base( CLUSTER_ID, ( ushort ) ATTRIBUTE_ID,
+			base( CLUSTER_ID, ATTRIBUTE_ID,
 				MANUFACTURER_CODE, ZclStatus.SUCCESS,
 				new ZclAttributeData( DATA_TYPE, zclVersion ) )
 		{

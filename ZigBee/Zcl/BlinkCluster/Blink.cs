@@ -21,7 +21,7 @@ namespace ZigBee.Zcl.BlinkCluster
         public byte EffectId
         {
             get { return effectId.Value; }
-            set { effectId = (byte)value; }
+            set { effectId = value; }
         }
 
         private byte? variant;
@@ -29,7 +29,7 @@ namespace ZigBee.Zcl.BlinkCluster
         public byte Variant
         {
             get { return variant.Value; }
-            set { variant = (byte)value; }
+            set { variant = value; }
         }
 
         public Blink()
@@ -100,8 +100,8 @@ namespace ZigBee.Zcl.BlinkCluster
         public override void WriteToPayload(PayloadWriter writer)
         {
             base.WriteToPayload(writer);
-            writer.AddUInt8((byte)EffectId);
-            writer.AddUInt8((byte)Variant);
+            writer.AddUInt8(EffectId);
+            writer.AddUInt8(Variant);
         }
 
         public override bool Match(ZclCommand command)

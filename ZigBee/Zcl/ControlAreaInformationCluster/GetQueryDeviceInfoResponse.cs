@@ -22,7 +22,7 @@ namespace ZigBee.Zcl.ControlAreaInformationCluster
 
 		public ushort NetworkAddress
 		{
-			get { return (ushort)this.networkAddress; }
+			get { return this.networkAddress.Value; }
 			set { this.networkAddress = value; }
 		}
 
@@ -34,13 +34,13 @@ namespace ZigBee.Zcl.ControlAreaInformationCluster
 
 		public DeviceType_t DeviceType
 		{
-			get { return (DeviceType_t)this.deviceType; }
+			get { return this.deviceType.Value; }
 			set { this.deviceType = value; }
 		}
 
 		public DeviceStatus_t DeviceStatus
 		{
-			get { return (DeviceStatus_t)this.deviceStatus; }
+			get { return this.deviceStatus.Value; }
 			set { this.deviceStatus = value; }
 		}
 

@@ -4,7 +4,7 @@ namespace ZigBee.Zcl.Foundation
 {
     public class DefaultResponse : ZclCommand
     {
-        public const byte COMMAND_ID = (byte)11;
+        public const byte COMMAND_ID = 0x0B;
 
         private byte? statusForCommandId;
         private byte? status;

@@ -17,7 +17,7 @@ namespace ZigBee.Zcl.Foundation
         }
 
         public WriteAttributesResponse(byte sequenceNumber) :
-            this(null, null, null, (byte?)sequenceNumber)
+            this(null, null, null, sequenceNumber)
         {
         }
 

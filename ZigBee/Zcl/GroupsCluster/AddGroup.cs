@@ -7,7 +7,7 @@ namespace ZigBee.Zcl.GroupsCluster
         private ushort? fieldGroupId;
         private string fieldGroupName;
 
-        public ushort GroupId { get { return (ushort)fieldGroupId; } set { fieldGroupId = value; } }
+        public ushort GroupId { get { return fieldGroupId.Value; } set { fieldGroupId = value; } }
         public string GroupName { get { return fieldGroupName; } set { fieldGroupName = value; } }
 
         public AddGroup() :

@@ -17,15 +17,15 @@ namespace ZigBee.Zcl.GroupsCluster
 		public byte
 		Status
 		{
-			get { return ( byte ) status; }
-			set { status = ( byte ) value; }
+			get { return status.Value; }
+			set { status = value; }
 		} // GroupsCluster.AddGroupResponse.Status
 		
 		public ushort
 		GroupId
 		{
-			get { return ( ushort ) groupId; }
-			set { groupId = ( ushort ) value; }
+			get { return groupId.Value; }
+			set { groupId = value; }
 		} // GroupsCluster.AddGroupResponse.GroupId
 
 		// Constants

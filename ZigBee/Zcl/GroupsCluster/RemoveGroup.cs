@@ -8,7 +8,7 @@ namespace ZigBee.Zcl.GroupsCluster
 
 		public ushort GroupId
 		{
-			get { return (ushort)this.groupId; }
+			get { return this.groupId.Value; }
 			set { this.groupId = value; }
 		}
 

@@ -60,7 +60,6 @@ namespace ZigBee.Zcl.IdentifyCluster
         {
             if (!MatchHeader(command)) throw new MatchHeaderException(string.Format("Not a {0} command", this.GetType().Name), command);
             base.Parse(command);
-            var reader = new PayloadReader(Payload);
         }
 
         public override void WriteToPayload(PayloadWriter writer)

@@ -9,7 +9,7 @@ namespace ZigBee.Zcl.IdentifyCluster
         public const ZclClusterId CLUSTER_ID = ZclClusterId.Identify;
         public const ZclManufacturerCode MANUFACTURER_CODE = ZclManufacturerCode.None;
         public const ZclDataType DATA_TYPE = ZclDataType.UInt16;
-        public const ushort ATTRIBUTE_ID = (ushort)0x0000;
+        public const ushort ATTRIBUTE_ID = 0x0000;
 
         public IdentifyTimeAttribute() : base(CLUSTER_ID, ATTRIBUTE_ID, MANUFACTURER_CODE, DATA_TYPE) { }
         public IdentifyTimeAttribute(ushort time)

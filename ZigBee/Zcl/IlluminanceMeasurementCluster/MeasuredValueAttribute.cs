@@ -33,7 +33,7 @@ namespace ZigBee.Zcl.IlluminanceMeasurementCluster
             base(
                 CLUSTER_ID, ATTRIBUTE_ID, MANUFACTURER_CODE,
                 ZclStatus.SUCCESS, new ZclAttributeData(
-                    DATA_TYPE, (long)measuredValue
+                    DATA_TYPE, measuredValue
                 )
                 )
         {

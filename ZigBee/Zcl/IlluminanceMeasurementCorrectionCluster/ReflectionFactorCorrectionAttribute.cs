@@ -38,7 +38,7 @@ namespace ZigBee.Zcl.IlluminanceMeasurementCorrectionCluster
 		/// </summary>
 		public
 		ReflectionFactorCorrectionAttribute() :
-			base( CLUSTER_ID, ( ushort ) ATTRIBUTE_ID,
+			base( CLUSTER_ID, ATTRIBUTE_ID,
 				MANUFACTURER_CODE, DATA_TYPE )
 		{
 		} // IlluminanceMeasurementCorrectionCluster.ReflectionFactorCorrectionAttribute
@@ -49,7 +49,7 @@ namespace ZigBee.Zcl.IlluminanceMeasurementCorrectionCluster
 		/// </summary>
 		public
 		ReflectionFactorCorrectionAttribute( ZclStatus status ) :
-			base( CLUSTER_ID, ( ushort ) ATTRIBUTE_ID,
+			base( CLUSTER_ID, ATTRIBUTE_ID,
 				MANUFACTURER_CODE, status, DATA_TYPE )
 		{
 		} // IlluminanceMeasurementCorrectionCluster.ReflectionFactorCorrectionAttribute
@@ -60,7 +60,7 @@ namespace ZigBee.Zcl.IlluminanceMeasurementCorrectionCluster
 		/// </summary>
 		public
 		ReflectionFactorCorrectionAttribute( short reflectionFactorCorrection ) :
-			base( CLUSTER_ID, ( ushort ) ATTRIBUTE_ID,
+			base( CLUSTER_ID, ATTRIBUTE_ID,
 				MANUFACTURER_CODE, ZclStatus.SUCCESS,
 				new ZclAttributeData( DATA_TYPE, reflectionFactorCorrection ) )
 		{

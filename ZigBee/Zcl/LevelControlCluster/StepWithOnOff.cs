@@ -16,13 +16,13 @@ namespace ZigBee.Zcl.LevelControlCluster
 
 		public byte StepSize
 		{
-			get { return (byte)this.stepSize; }
+			get { return this.stepSize.Value; }
 			set { this.stepSize = value; }
 		}
 
 		public ushort TransitionTime
 		{
-			get { return (ushort)this.transitionTime; }
+			get { return this.transitionTime.Value; }
 			set { this.transitionTime = value; }
 		}
 

@@ -16,8 +16,8 @@ namespace ZigBee.Zcl.ManualDimmerSync
 		public byte
 		DimLevel
 		{
-			get { return ( byte ) dimLevel; }
-			set { dimLevel = ( byte ) value; }
+			get { return dimLevel.Value; }
+			set { dimLevel = value; }
 		} // ManualDimmerSync.ManualDimmerSync.DimLevel
 
 		// Constants

@@ -26,7 +26,7 @@ namespace ZigBee.Zcl.OccupancySensingCluster
 
         /// <summary>Create an attribute with a known value</summary>	
         public OccupancyAttribute(byte occupancy)
-            : base(CLUSTER_ID, ATTRIBUTE_ID, MANUFACTURER_CODE, ZclStatus.SUCCESS, new ZclAttributeData(DATA_TYPE, (long)occupancy))
+            : base(CLUSTER_ID, ATTRIBUTE_ID, MANUFACTURER_CODE, ZclStatus.SUCCESS, new ZclAttributeData(DATA_TYPE, occupancy))
         {
         }
     }

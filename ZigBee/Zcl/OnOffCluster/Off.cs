@@ -2,7 +2,7 @@ namespace ZigBee.Zcl.OnOffCluster
 {
     public class Off : ZclCommand
     {
-        public const byte COMMAND_ID = (byte)0x00;
+        public const byte COMMAND_ID = 0x00;
 
         public Off() : this(null, null) { }
         public Off(byte? sequenceNumber, ZclDisableDefaultResponse? disableDefaultResponse)

@@ -38,7 +38,7 @@ namespace ZigBee.Zcl.OnOffCluster
 		/// </summary>
 		public
 		PresenceModeEnabledAttribute() :
-			base( CLUSTER_ID, ( ushort ) ATTRIBUTE_ID,
+			base( CLUSTER_ID, ATTRIBUTE_ID,
 				MANUFACTURER_CODE, DATA_TYPE )
 		{
 		} // OnOffCluster.PresenceModeEnabledAttribute
@@ -49,7 +49,7 @@ namespace ZigBee.Zcl.OnOffCluster
 		/// </summary>
 		public
 		PresenceModeEnabledAttribute( ZclStatus status ) :
-			base( CLUSTER_ID, ( ushort ) ATTRIBUTE_ID,
+			base( CLUSTER_ID, ATTRIBUTE_ID,
 				MANUFACTURER_CODE, status, DATA_TYPE )
 		{
 		} // OnOffCluster.PresenceModeEnabledAttribute
@@ -60,7 +60,7 @@ namespace ZigBee.Zcl.OnOffCluster
 		/// </summary>
 		public
 		PresenceModeEnabledAttribute( byte presenceMode ) :
-			base( CLUSTER_ID, ( ushort ) ATTRIBUTE_ID,
+			base( CLUSTER_ID, ATTRIBUTE_ID,
 				MANUFACTURER_CODE, ZclStatus.SUCCESS,
 				new ZclAttributeData( DATA_TYPE, presenceMode ) )
 		{

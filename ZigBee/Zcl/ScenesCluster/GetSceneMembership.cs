@@ -21,7 +21,7 @@ namespace ZigBee.Zcl.ScenesCluster
         public ushort GroupId
         {
             get { return groupId.Value; }
-            set { groupId = (ushort)value; }
+            set { groupId = value; }
         }
 
         public GetSceneMembership()
@@ -90,7 +90,7 @@ namespace ZigBee.Zcl.ScenesCluster
         public override void WriteToPayload(PayloadWriter writer)
         {
             base.WriteToPayload(writer);
-            writer.AddUInt16((ushort)GroupId);
+            writer.AddUInt16(GroupId);
         }
 
         public override bool Match(ZclCommand command)

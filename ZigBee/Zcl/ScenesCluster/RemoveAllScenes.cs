@@ -2,7 +2,7 @@ namespace ZigBee.Zcl.ScenesCluster
 {
     public class RemoveAllScenes : ZclCommand
     {
-        public const byte COMMAND_ID = (byte)0x03;
+        public const byte COMMAND_ID = 0x03;
 
         private ushort? groupId;
         public ushort GroupId

@@ -14,7 +14,7 @@ namespace ZigBee.Zcl.ScenesCluster
         public SceneCountAttribute(ZclStatus status) :
             base(CLUSTER_ID, ATTRIBUTE_ID, MANUFACTURER_CODE, status, DATA_TYPE) { }
         public SceneCountAttribute(byte count) :
-            base(CLUSTER_ID, ATTRIBUTE_ID, MANUFACTURER_CODE, ZclStatus.SUCCESS, new ZigBee.Zcl.Foundation.ZclAttributeData(DATA_TYPE, (long)count)) { }
+            base(CLUSTER_ID, ATTRIBUTE_ID, MANUFACTURER_CODE, ZclStatus.SUCCESS, new ZigBee.Zcl.Foundation.ZclAttributeData(DATA_TYPE, count)) { }
     }
 
     public class CurrentSceneAttribute : ZigBee.Zcl.Foundation.ZclAttribute
@@ -29,7 +29,7 @@ namespace ZigBee.Zcl.ScenesCluster
         public CurrentSceneAttribute(ZclStatus status) :
             base(CLUSTER_ID, ATTRIBUTE_ID, MANUFACTURER_CODE, status, DATA_TYPE) { }
         public CurrentSceneAttribute(byte currentScene) :
-            base(CLUSTER_ID, ATTRIBUTE_ID, MANUFACTURER_CODE, ZclStatus.SUCCESS, new ZigBee.Zcl.Foundation.ZclAttributeData(DATA_TYPE, (long)currentScene)) { }
+            base(CLUSTER_ID, ATTRIBUTE_ID, MANUFACTURER_CODE, ZclStatus.SUCCESS, new ZigBee.Zcl.Foundation.ZclAttributeData(DATA_TYPE, currentScene)) { }
     }
 
     public class CurrentGroupAttribute : ZigBee.Zcl.Foundation.ZclAttribute
@@ -44,7 +44,7 @@ namespace ZigBee.Zcl.ScenesCluster
         public CurrentGroupAttribute(ZclStatus status) :
             base(CLUSTER_ID, ATTRIBUTE_ID, MANUFACTURER_CODE, status, DATA_TYPE) { }
         public CurrentGroupAttribute(ushort currentGroup) :
-            base(CLUSTER_ID, ATTRIBUTE_ID, MANUFACTURER_CODE, ZclStatus.SUCCESS, new ZigBee.Zcl.Foundation.ZclAttributeData(DATA_TYPE, (long)currentGroup)) { }
+            base(CLUSTER_ID, ATTRIBUTE_ID, MANUFACTURER_CODE, ZclStatus.SUCCESS, new ZigBee.Zcl.Foundation.ZclAttributeData(DATA_TYPE, currentGroup)) { }
     }
 
     public class SceneValidAttribute : ZigBee.Zcl.Foundation.ZclAttribute

@@ -21,7 +21,7 @@ namespace ZigBee.Zcl.ScenesCluster
         public ushort GroupId
         {
             get { return groupId.Value; }
-            set { groupId = (ushort)value; }
+            set { groupId = value; }
         }
 
         private byte? sceneId;
@@ -29,7 +29,7 @@ namespace ZigBee.Zcl.ScenesCluster
         public byte SceneId
         {
             get { return sceneId.Value; }
-            set { sceneId = (byte)value; }
+            set { sceneId = value; }
         }
 
         public ViewScene()
@@ -100,8 +100,8 @@ namespace ZigBee.Zcl.ScenesCluster
         public override void WriteToPayload(PayloadWriter writer)
         {
             base.WriteToPayload(writer);
-            writer.AddUInt16((ushort)GroupId);
-            writer.AddUInt8((byte)SceneId);
+            writer.AddUInt16(GroupId);
+            writer.AddUInt8(SceneId);
         }
 
         public override bool Match(ZclCommand command)

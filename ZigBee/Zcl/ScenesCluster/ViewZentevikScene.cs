@@ -2,7 +2,7 @@ namespace ZigBee.Zcl.ScenesCluster
 {
     public class ViewZentevikScene : ZclCommand
     {
-        public const byte COMMAND_ID = (byte)0x41;
+        public const byte COMMAND_ID = 0x41;
 
         private ushort? groupId;
         public ushort GroupId

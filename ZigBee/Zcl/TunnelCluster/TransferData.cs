@@ -34,7 +34,7 @@ namespace ZigBee.Zcl.TunnelCluster
         /// </summary>
         /// <param name="sequenceNumber">Sequence number to distinguish commands.</param>
         public TransferData(byte? sequenceNumber)
-            : base(CLUSTER_ID, ZclFrameType.ClusterSpecific, ZclDirection.ClientToServer, ZclDisableDefaultResponse.OnlyOnError, ZclManufacturerCode.None, sequenceNumber, (byte?)COMMAND_ID)
+            : base(CLUSTER_ID, ZclFrameType.ClusterSpecific, ZclDirection.ClientToServer, ZclDisableDefaultResponse.OnlyOnError, ZclManufacturerCode.None, sequenceNumber, COMMAND_ID)
         {
         }
 

@@ -14,7 +14,7 @@ namespace ZigBee.Zdp.Binding
         public ulong SourceAddress
         {
             get { return sourceAddress.Value; }
-            set { sourceAddress = (ulong)value; }
+            set { sourceAddress = value; }
         }
 
         private byte? sourceEndpoint;
@@ -22,7 +22,7 @@ namespace ZigBee.Zdp.Binding
         public byte SourceEndpoint
         {
             get { return sourceEndpoint.Value; }
-            set { sourceEndpoint = (byte)value; }
+            set { sourceEndpoint = value; }
         }
 
         private ushort? sourceClusterId;
@@ -30,7 +30,7 @@ namespace ZigBee.Zdp.Binding
         public ushort SourceClusterId
         {
             get { return sourceClusterId.Value; }
-            set { sourceClusterId = (ushort)value; }
+            set { sourceClusterId = value; }
         }
 
         private Address destinationAddress;
@@ -117,14 +117,14 @@ namespace ZigBee.Zdp.Binding
         public override void WriteToPayload(PayloadWriter writer)
         {
             base.WriteToPayload(writer);
-            writer.AddUInt64((ulong)SourceAddress);
-            writer.AddUInt8((byte)SourceEndpoint);
-            writer.AddUInt16((ushort)SourceClusterId);
+            writer.AddUInt64(SourceAddress);
+            writer.AddUInt8(SourceEndpoint);
+            writer.AddUInt16(SourceClusterId);
             if (DestinationAddress.AddressingMode == AddressingMode.Long)
             {
                 writer.AddUInt8(3);
-                writer.AddUInt64((ulong)DestinationAddress.Target);
-                writer.AddUInt8((byte)DestinationAddress.Endpoint.Value);
+                writer.AddUInt64(DestinationAddress.Target);
+                writer.AddUInt8(DestinationAddress.Endpoint.Value);
             }
             else
             {

@@ -53,7 +53,7 @@ namespace ZigBee.Zdp.NetworkManagement
         public ZdpStatus Status
         {
             get { return status.Value; }
-            set { status = (ZdpStatus)value; }
+            set { status = value; }
         }
 
         private byte? neighborTableEntries;
@@ -61,7 +61,7 @@ namespace ZigBee.Zdp.NetworkManagement
         public byte NeighborTableEntries
         {
             get { return neighborTableEntries.Value; }
-            set { neighborTableEntries = (byte)value; }
+            set { neighborTableEntries = value; }
         }
 
         private byte? startIndex;
@@ -69,7 +69,7 @@ namespace ZigBee.Zdp.NetworkManagement
         public byte StartIndex
         {
             get { return startIndex.Value; }
-            set { startIndex = (byte)value; }
+            set { startIndex = value; }
         }
 
         private List<NeighborTableListRecord> neighborTableList;
@@ -169,8 +169,8 @@ namespace ZigBee.Zdp.NetworkManagement
             writer.AddUInt8((byte)Status);
             if (Status != ZdpStatus.NotSupported)
             {
-                writer.AddUInt8((byte)NeighborTableEntries);
-                writer.AddUInt8((byte)StartIndex);
+                writer.AddUInt8(NeighborTableEntries);
+                writer.AddUInt8(StartIndex);
                 NeighborTableListRecord[] array = NeighborTableList;
                 writer.AddUInt8((byte)array.Length);
                 ushort temp;

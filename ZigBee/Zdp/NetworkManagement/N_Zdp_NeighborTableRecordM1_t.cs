@@ -23,9 +23,7 @@ namespace ZigBee.Zdp.NetworkManagement
         }
         public override string ToString()
         {
-            String str = "";
-            str = String.Format("0x{0:X16},0x{1:X16},{2},{3},{4},{5},{6}", ExtPanId, ExtAddress, networkAddress, flag1, flag2, depth, lqi);
-            return str;
+            return String.Format("0x{0:X16},0x{1:X16},{2},{3},{4},{5},{6}", ExtPanId, ExtAddress, networkAddress, flag1, flag2, depth, lqi);
         }
     }
 }

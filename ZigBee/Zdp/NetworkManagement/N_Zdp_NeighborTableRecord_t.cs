@@ -34,10 +34,8 @@ namespace ZigBee.Zdp.NetworkManagement
         /// </summary>
         public override string ToString()
         {
-            string s = "";
-            s = string.Format("{0},{1},{2},{3},{4},{5},{6}",
+            return string.Format("{0},{1},{2},{3},{4},{5},{6}",
                                 ExtPanId, ExtAddress, networkAddress, flag1, flag2, depth, lqi);
-            return s;
         }
 
         

@@ -53,7 +53,7 @@ namespace ZigBee.Zdp.ServiceDiscovery
         }
 
         public MatchDescReq()
-            :this((UInt16?)null, (UInt16?)null, (Byte?) null)
+            :this(null, null, null)
         {
         }
 
@@ -103,16 +103,16 @@ namespace ZigBee.Zdp.ServiceDiscovery
             {
                 nwkAddressOfInterest = reader.GetUInt16();
                 profileId = reader.GetUInt16();
-                Byte numIc = (Byte)reader.GetUInt8();
+                Byte numIc = reader.GetUInt8();
                 List<UInt16> iclist = new List<ushort>(numIc);
                 for (int i = 0; i< numIc; i++)
-                    iclist.Add((UInt16)reader.GetUInt16());
+                    iclist.Add(reader.GetUInt16());
                 inClusterList = iclist;
 
-                Byte numOc = (Byte)reader.GetUInt8();
+                Byte numOc = reader.GetUInt8();
                 List<UInt16> oclist = new List<ushort>(numOc);
                 for (int i = 0; i < numOc; i++)
-                    oclist.Add((UInt16)reader.GetUInt16());
+                    oclist.Add(reader.GetUInt16());
                 outClusterList = oclist;
             }
             catch (EndOfPayloadException ex)

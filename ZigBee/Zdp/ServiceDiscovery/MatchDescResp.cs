@@ -94,7 +94,7 @@ namespace ZigBee.Zdp.ServiceDiscovery
         {
             base.WriteToPayload(writer);
             writer.AddUInt8((Byte)this.Status);
-            writer.AddUInt16((UInt16)this.NwkAddressOfInterest);
+            writer.AddUInt16(this.NwkAddressOfInterest);
 
             //Match List (none when the response was built without one)
             List<Byte> matchList = this.matchList ?? new List<Byte>();

@@ -6,7 +6,7 @@ namespace ZigBee.Zdp.ServiceDiscovery
 
         private ushort? fieldNwkAddressOfInterest;
 
-        public ushort NwkAddressOfInterest { get { return (ushort)fieldNwkAddressOfInterest; } set { fieldNwkAddressOfInterest = value; } }
+        public ushort NwkAddressOfInterest { get { return fieldNwkAddressOfInterest.Value; } set { fieldNwkAddressOfInterest = value; } }
  
         public NodeDescReq() :
         this(null,

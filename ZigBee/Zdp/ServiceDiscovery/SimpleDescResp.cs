@@ -93,17 +93,17 @@ namespace ZigBee.Zdp.ServiceDiscovery
         }
 
         public SimpleDescResp()
-          : this((ZdpStatus?)null, (ushort?)null, (SimpleDescriptor?)null, (byte?)null)
+          : this(null, null, null, null)
         {
         }
 
         public SimpleDescResp(ZdpStatus? status, byte? sequenceNumber)
-          : this(status, (ushort?)null, (SimpleDescriptor?)null, sequenceNumber)
+          : this(status, null, null, sequenceNumber)
         {
         }
 
         public SimpleDescResp(ZdpStatus? status, ushort? nwkAddressOfInterest, byte? sequenceNumber)
-          : this(status, nwkAddressOfInterest, (SimpleDescriptor?)null, sequenceNumber)
+          : this(status, nwkAddressOfInterest, null, sequenceNumber)
         {
         }
 
@@ -140,24 +140,23 @@ namespace ZigBee.Zdp.ServiceDiscovery
             {
                 status = (ZdpStatus)reader.GetUInt8();
                 nwkAddressOfInterest = reader.GetUInt16();
-                var byteCount = (Byte)(reader.GetUInt8());
+                var byteCount = reader.GetUInt8();
                 if (Status.Equals(ZdpStatus.Success))
                 {
-                    SimpleDescriptor descriptor;
-                    descriptor = new SimpleDescriptor();
+                    SimpleDescriptor descriptor = new SimpleDescriptor();
                     descriptor.endpoint = reader.GetUInt8();
                     descriptor.appProfileId = reader.GetUInt16();
                     descriptor.appDeviceId = reader.GetUInt16();
                     descriptor.appDeviceVersion = (byte)(reader.GetUInt8() & (0x0f));
 
-                    Byte numIc = (Byte)reader.GetUInt8();
-                    descriptor.appInputClusterList = new List<ZigBee.Zcl.ZclClusterId>((int)numIc);
+                    Byte numIc = reader.GetUInt8();
+                    descriptor.appInputClusterList = new List<ZigBee.Zcl.ZclClusterId>(numIc);
                     int i;
                     for (i = 0; i < numIc; i++)
                         descriptor.appInputClusterList.Add((ZigBee.Zcl.ZclClusterId)reader.GetUInt16());
 
-                    Byte numOc = (Byte)reader.GetUInt8();
-                    descriptor.appOutputClusterList = new List<ZigBee.Zcl.ZclClusterId>((int)numOc);
+                    Byte numOc = reader.GetUInt8();
+                    descriptor.appOutputClusterList = new List<ZigBee.Zcl.ZclClusterId>(numOc);
                     for (i = 0; i < numOc; i++)
                         descriptor.appOutputClusterList.Add((ZigBee.Zcl.ZclClusterId)reader.GetUInt16());
 
@@ -194,15 +193,13 @@ namespace ZigBee.Zdp.ServiceDiscovery
 
                 foreach (ZigBee.Zcl.ZclClusterId id in SimpleDescriptor.appInputClusterList)
                 {
-                    UInt16 cid = (UInt16)id;
-                    writer.AddUInt16(cid);
+                    writer.AddUInt16((UInt16)id);
                 }
 
                 writer.AddUInt8((byte)SimpleDescriptor.appOutputClusterList.Count);
                 foreach (ZigBee.Zcl.ZclClusterId id in SimpleDescriptor.appOutputClusterList)
                 {
-                    UInt16 cid = (UInt16)id;
-                    writer.AddUInt16(cid);
+                    writer.AddUInt16((UInt16)id);
                 }
             }
             else

@@ -73,7 +73,7 @@ namespace Zentevik.Interoperability.Util
 			    for (byte i = startIndex; i <= maxValue; i++){
 				    packetString[i] = '0';
 			    }
-			    byte currentIndex = startIndex;
+			    byte currentIndex;
 
 			    char[] tempArray = field.ToCharArray();
 
